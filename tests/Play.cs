@@ -9,6 +9,8 @@ using Xunit;
 
 public abstract class Play : IDisposable
 {
+	/// <summary>The survey stand-in, reached through http_proxy as the README says.</summary>
+	protected static SurveyServer survey = startSurvey(0);
 	private readonly string folder = Path.Combine(Path.GetTempPath(), "maze-tests-" + Guid.NewGuid().ToString("N"));
 
 	protected Play()
@@ -19,6 +21,20 @@ public abstract class Play : IDisposable
 		Time.timeScale = 1;
 		ActualGameInformation.PLAYER = null;
 		Engine.load(0);
+	}
+
+	protected static SurveyServer startSurvey(int port)
+	{
+		SurveyServer server = new SurveyServer(port);
+		server.start();
+		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.port);
+		return server;
+	}
+
+	/// <summary>Runs frames until the condition holds, at most n.</summary>
+	protected static void framesUntil(Func<bool> condition, int n = 400)
+	{
+		for (int i = 0; i < n && !condition(); i++) Engine.frame();
 	}
 
 	protected static string run(params string[] command)
