@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using OrthLayoutAlg;
+using static OrthLayoutAlg;
 
 /// <summary>
 /// A room-graph node that is also a room definition for level placement. Graph links (in/out lists)

@@ -48,7 +48,7 @@ public class Agent : IAgent
     /// </summary>
     public Agent(ILevelPRNG rnd, int width, int height, int mainRoomLength, int minRoomLength, int maxRoomLength)
     {
-        position = new Vector2Int(rnd.getRandomInt(0, width), rnd.getRandomInt(0, height));
+        position = new Vector2Int(rnd.getRandomInt(0, width - 1), rnd.getRandomInt(0, height - 1));
         
         this.rnd = rnd;
         // The ID comes from the static counter, so the first Agent built after a reset is the main
@@ -68,7 +68,7 @@ public class Agent : IAgent
 
     public Agent(ILevelPRNG rnd, int width, int height, IIntelligence agentsIntelligence, int mainRoomLength, int minRoomLength, int maxRoomLength)
     {
-        position = new Vector2Int(rnd.getRandomInt(0, width), rnd.getRandomInt(0, height));
+        position = new Vector2Int(rnd.getRandomInt(0, width - 1), rnd.getRandomInt(0, height - 1));
         
         this.rnd = rnd;
         agentID = AGENT_NUMBER++;
@@ -462,13 +462,6 @@ public class Agent : IAgent
             actualRoom = direction.createRoom(position, point, width, height, ICollisionNet.MIN_ROOM, agentID, WALL_WIDTH, HALLWAY_WIDTH);
             collisionNet.addRoom(actualRoom);
             objectMap.addRoom(actualRoom);
-            if (agentsIntelligence.canPlaceKey())
-            {
-                IKeyContainer key = akf.createKey();
-                keyIDsForUse.Add(key, actualRoom);
-                actualRoom.addKey(key);
-                
-            }
             // рандом
             if ((keyIDsForUse.Count > 0) && agentsIntelligence.canPlaceDoor() && (startRoom != actualRoom) && (direction != NoDirection.getInstance(rnd)))
             {
@@ -478,6 +471,14 @@ public class Agent : IAgent
                 IKeyContainer key = tempKeys[i];
                 direction.setKeyDoorByDirectionInComing(actualRoom, key);
                 keyIDsForUse.Remove(key);
+            }
+            // A new key goes in after the lock, so it never lies behind its own door.
+            if (agentsIntelligence.canPlaceKey())
+            {
+                IKeyContainer key = akf.createKey();
+                keyIDsForUse.Add(key, actualRoom);
+                actualRoom.addKey(key);
+                
             }
             if (agentsIntelligence.canPlaceHeapOfGold() )
             {
@@ -572,7 +573,7 @@ public class Agent : IAgent
             }
            
             passed.Add(actualQueueRoom);
-            if (actualQueueRoom == connectTo)
+            if (actualQueueRoom == actualRoom)
             {
                 break;
             }
@@ -603,7 +604,8 @@ public class Agent : IAgent
 
     /// <summary>
     /// Keys never used on a door are taken out of their rooms, so no leftover keys stay in the
-    /// level.
+    /// level; the key and room numbering and the directions (which keep the level's generator)
+    /// start afresh, so the next level of the same seed is the same.
     /// </summary>
     public void clear()
     {
@@ -614,6 +616,13 @@ public class Agent : IAgent
             keyIDsForUse.TryGetValue(tempKeys[i], out room);
             room.removeKey(tempKeys[i]);
         }
+        akf.clear();
+        RoomContainerFactory.clear();
+        LeftDirection.clear();
+        RightDirection.clear();
+        UpDirection.clear();
+        DownDirection.clear();
+        NoDirection.clear();
     }
 
     /// <summary>

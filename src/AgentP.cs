@@ -548,12 +548,6 @@ public class AgentP : IAgent {
 			collisionNet.addRoom (actualRoom);
 			objectMap.addRoom (actualRoom);
 			
-			if (agentsIntelligence.canPlaceKey ()) {
-				IKeyContainer key = akf.createKey ();
-				keyIDsForUse.Add (key, actualRoom);
-				actualRoom.addKey (key);
-			}
-			
 			// No door on the start room or on a room reached without a direction, so the player
 			// can always leave the first room.
 			if (keyIDsForUse.Count > 0 && agentsIntelligence.canPlaceDoor () && startRoom != actualRoom && direction != NoDirection.getInstance (rnd)) {
@@ -566,6 +560,13 @@ public class AgentP : IAgent {
 				IKeyContainer someObjectKey = klice [index2];
 				direction.setKeyDoorByDirectionInComing (actualRoom, someObjectKey);
 				keyIDsForUse.Remove (someObjectKey);
+			}
+			
+			// A new key goes in after the lock, so it never lies behind its own door.
+			if (agentsIntelligence.canPlaceKey ()) {
+				IKeyContainer key = akf.createKey ();
+				keyIDsForUse.Add (key, actualRoom);
+				actualRoom.addKey (key);
 			}
 			
 			if (agentsIntelligence.canPlaceHeapOfGold ()) {

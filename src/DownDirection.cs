@@ -435,8 +435,8 @@ public class DownDirection : IDirection
 			numberOfLocks++;
 			firstLock = room.getDownKeyHallway ().getKeyID ();
 		}
-		// Assumes the room has a down hallway with a room at its far end.
-		IKeyContainer key = room.getDownHallway ().getOppositeRoom (room).getUpKeyHallway ();
+		// A room with no down hallway has no lock beyond it.
+		IKeyContainer key = room.getDownHallway () == null ? null : room.getDownHallway ().getOppositeRoom (room).getUpKeyHallway ();
 		if (key != null) {
 			numberOfLocks++;
 			firstLock = key.getKeyID ();

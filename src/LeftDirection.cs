@@ -447,8 +447,8 @@ public class LeftDirection : IDirection {
 			numberOfLocks++;
 			firstLock = room.getLeftKeyHallway ().getKeyID ();
 		}
-		// room must have a left hallway here, or this call has nothing to read through.
-		IKeyContainer key = room.getLeftHallway ().getOppositeRoom (room).getRightKeyHallway ();
+		// A room with no left hallway has no lock beyond it.
+		IKeyContainer key = room.getLeftHallway () == null ? null : room.getLeftHallway ().getOppositeRoom (room).getRightKeyHallway ();
 		if (key != null) {
 			numberOfLocks++;
 			firstLock = key.getKeyID ();

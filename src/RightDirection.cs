@@ -389,8 +389,8 @@ public class RightDirection : IDirection {
 			numberOfLocks += 1;
 			firstLock = room.getRightKeyHallway ().getKeyID ();
 		}
-		// Needs a right hallway; a room without one throws here.
-		IKeyContainer key = room.getRightHallway ().getOppositeRoom(room).getLeftKeyHallway ();
+		// A room with no right hallway has no lock beyond it.
+		IKeyContainer key = room.getRightHallway () == null ? null : room.getRightHallway ().getOppositeRoom(room).getLeftKeyHallway ();
 		if (key != null ) {
 			numberOfLocks += 1;
 			firstLock = key.getKeyID ();

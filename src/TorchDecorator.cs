@@ -39,11 +39,8 @@ public class TorchDecorator : IRoomFactory {
 	public override GameObject createRoom (IRoomDefinition room) {
 		GameObject roomGO = roomFactory.createRoom (room);
 		
-		// The prefab is cached in a static field, so the path of the first decorator to create a
-		// room is used by every later one, even if its own prefabPath differs.
-		if (PREFAB_OBJ == null) {
-			PREFAB_OBJ = Resources.Load (prefabPath, typeof(GameObject)) as GameObject;
-		}
+		// Loaded by this decorator's own path, so a changed particles setting reaches the next level.
+		PREFAB_OBJ = Resources.Load (prefabPath, typeof(GameObject)) as GameObject;
 
 		// Index 0 to 3 are left, right, up and down; a value of zero or less means that side has
 		// no door.

@@ -404,7 +404,8 @@ public class UpDirection : IDirection {
 			firstLock = room.getUpKeyHallway().getKeyID();
 		}
 
-		IKeyContainer down = room.getUpHallway().getOppositeRoom(room).getDownKeyHallway();
+		// A room with no up hallway has no lock beyond it.
+		IKeyContainer down = room.getUpHallway() == null ? null : room.getUpHallway().getOppositeRoom(room).getDownKeyHallway();
 		if (down != null) {
 			numberOfLocks++;
 			firstLock = down.getKeyID();

@@ -11,7 +11,7 @@ public class WallDefiniton : IWallDefinition {
 	private Side[] innerWalls;
 	private IHallwayDefinition parent;
 
-	public WallDefiniton(Vector2 position, float width, float height, Side[] innerWalls, IHallwayDefinition parent) {
+	public WallDefiniton(Vector2 position, float width, float height, Side[] innerWalls = null, IHallwayDefinition parent = null) {
 		this.position = position;
 		this.height = height;
 		this.width = width;

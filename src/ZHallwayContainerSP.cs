@@ -659,7 +659,7 @@ public class ZHallwayContainerSP : IHallwayDefinition, IHallwayContainerSP, IInt
     }
 
     public List<IDoorDefinition> getUnlockDoors(float wallWidth, float hallwayWidth) {
-        if (startLock >= -1 && endLock >= -1) {
+        if (startLock > -1 && endLock > -1) {
             return null;
         }
 
