@@ -92,7 +92,7 @@ public static class Scenes
 		hud.menu.transform.parent = hud.panel;
 		hud.quit.transform.parent = hud.panel;
 
-		// new GameObject("LevelStart").AddComponent<LevelStart>();
+		new GameObject("LevelStart").AddComponent<LevelStart>();
 	}
 
 	/// <summary>A joystick's area on the screen, 300 pixels wide, centred at the given point.</summary>

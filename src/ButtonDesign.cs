@@ -65,10 +65,10 @@ public class ButtonDesign : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Time.timeScale is not reset here, so leaving from the paused panel carries a timeScale of 0
-	/// into the loaded scene.
+	/// The clock runs again, so leaving from the paused panel does not freeze the loaded scene.
 	/// </summary>
 	private void loadLevel(int level) {
+		Time.timeScale = 1;
 		Application.LoadLevel (level);
 		
 	}

@@ -80,16 +80,16 @@ public class GrammarBasedAlg : IPCGAlgorithm {
 		wallPrefabFactory.setMaterialPath("Materials/Floor");
 		wallFactory = new WallFactory("FloorWall", wallPrefabFactory);
 		IFloorFactory floorFactory = new FloorFactory(wallFactory, "Floor");
-		// The floor size is the column count times 6 by the row count times 6, which assumes the
-		// grid has at least one column.
-		floorFactory.createFloor(levelParentObject, grid2D[0].Length*6, grid2D.Length*6);
+		// The floor covers the whole grid, whose cells GeometryGenerator makes 8 by 8, which assumes
+		// the grid has at least one column.
+		floorFactory.createFloor(levelParentObject, grid2D[0].Length*8, grid2D.Length*8);
 		//create Roof
 		if (!isDesign) {
 			wallPrefabFactory = new WallMeshFactory(1, 3);
 			wallPrefabFactory.setMaterialPath("Materials/RoofingInside0011_5_S");
 			wallFactory = new WallFactory("RoofWall", wallPrefabFactory);
 			floorFactory = new FloorFactory(wallFactory, "Roof");
-			floorFactory.createFloor(levelParentObject, grid2D[0].Length*6, grid2D.Length*6);
+			floorFactory.createFloor(levelParentObject, grid2D[0].Length*8, grid2D.Length*8);
 		}
 
 		// This changes the material on the last factory created, which is the roof factory or, in

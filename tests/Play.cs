@@ -34,7 +34,11 @@ public abstract class Play : IDisposable
 	/// <summary>Runs frames until the condition holds, at most n.</summary>
 	protected static void framesUntil(Func<bool> condition, int n = 400)
 	{
-		for (int i = 0; i < n && !condition(); i++) Engine.frame();
+		for (int i = 0; i < n && !condition(); i++)
+		{
+			Engine.frame();
+			System.Threading.Thread.Sleep(5);
+		}
 	}
 
 	protected static string run(params string[] command)
