@@ -29,12 +29,12 @@ public class StraightHallwayGB : IhallwayGB {
 		return endNode;
 	}
 
-	public void setStartPosition(Vector2 startNode) {
-		this.startPosition = startNode;
+	public void setStartPosition(Vector2 startPosition) {
+		this.startPosition = startPosition;
 	}
 
-	public void setEndPosition(Vector2 endNode) {
-		this.endPosition = endNode;
+	public void setEndPosition(Vector2 endPosition) {
+		this.endPosition = endPosition;
 	}
 
 	public Vector2 getStartPosition() {

@@ -21,16 +21,6 @@ namespace UnityEngine
 			return gameObject.GetComponents<T>();
 		}
 
-		public void SendMessage(string methodName)
-		{
-			gameObject.SendMessage(methodName);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			gameObject.SendMessage(methodName, value);
-		}
-
 		internal virtual Component copy()
 		{
 			return (Component)MemberwiseClone();

@@ -166,6 +166,5 @@ namespace UnityEngine
 
 	public class Light : Behaviour
 	{
-		public float range { get; set; } = 10;
 	}
 }

@@ -14,7 +14,6 @@ namespace UnityEngine
 
 		public string tag { get; set; } = "Untagged";
 		public Transform transform { get { return ownTransform; } }
-		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
 		public GameObject() : this("New Game Object") { }

@@ -16,10 +16,9 @@ namespace UnityEngine
 			if (obj) Scene.toDestroy.Add(obj);
 		}
 
-		/// <summary>Clones a GameObject (or a component's object) with its whole tree and components.</summary>
+		/// <summary>Clones a GameObject with its whole tree and components.</summary>
 		public static Object Instantiate(Object original)
 		{
-			if (original is Component c) return c.gameObject.cloneTree(null).components[c.gameObject.components.IndexOf(c)];
 			return ((GameObject)original).cloneTree(null);
 		}
 
@@ -48,11 +47,6 @@ namespace UnityEngine
 		public override int GetHashCode()
 		{
 			return RuntimeHelpers.GetHashCode(this);
-		}
-
-		public override string ToString()
-		{
-			return name;
 		}
 	}
 }

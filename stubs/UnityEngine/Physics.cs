@@ -47,7 +47,6 @@ namespace UnityEngine
 		public static readonly List<Touch> current = new List<Touch>();
 
 		public static int touchCount { get { return current.Count; } }
-		public static Touch[] touches { get { return current.ToArray(); } }
 
 		public static Touch GetTouch(int index)
 		{
@@ -65,16 +64,12 @@ namespace UnityEngine
 			this.origin = origin;
 			this.direction = direction.normalized;
 		}
-
-		public Vector3 GetPoint(float distance) { return origin + direction * distance; }
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider { get; set; }
 		public Transform transform { get { return collider.transform; } }
-		public Vector3 point { get; set; }
-		public float distance { get; set; }
 	}
 
 	public static class Physics
@@ -89,7 +84,7 @@ namespace UnityEngine
 				if (box.enter(ray, out float distance) && distance < best)
 				{
 					best = distance;
-					hitInfo = new RaycastHit { collider = box, point = ray.GetPoint(distance), distance = distance };
+					hitInfo = new RaycastHit { collider = box };
 				}
 			}
 			return hitInfo.collider != null;
@@ -104,7 +99,6 @@ namespace UnityEngine
 	public class ControllerColliderHit
 	{
 		public GameObject gameObject { get; internal set; }
-		public Collider collider { get; internal set; }
 	}
 
 	/// <summary>Moves without being stopped; each collider it runs into is reported to the object's scripts.</summary>
@@ -120,7 +114,7 @@ namespace UnityEngine
 			foreach (BoxCollider box in Physics.colliders())
 			{
 				if (box.gameObject == gameObject || !box.touches(p, radius, height)) continue;
-				var hit = new ControllerColliderHit { gameObject = box.gameObject, collider = box };
+				var hit = new ControllerColliderHit { gameObject = box.gameObject };
 				gameObject.SendMessage("OnControllerColliderHit", hit);
 			}
 		}

@@ -29,7 +29,6 @@ namespace UnityEngine
 
 		public string error { get; private set; }
 		public string data { get; private set; } = "";
-		public bool isDone { get { return task.IsCompleted; } }
 		public override bool keepWaiting { get { return !task.IsCompleted; } }
 
 		public WWW(string url, WWWForm form)
