@@ -5,6 +5,22 @@ using Xunit;
 public class LevelTests : Level
 {
 	[Fact]
+	public void ThePlaySceneStartsWithAFreshSeedAndNoProgress()
+	{
+		ActualGameInformation.PLAYER = new Player();
+		ActualGameInformation.PLAYER.addGold(3);
+		ActualGameInformation.PLAYER.addTotalGold(50);
+		ActualGameInformation.PLAYER.addKey(1);
+		play(2, 0);
+		int seed = ActualGameInformation.getGameSeed();
+		Assert.Equal(0, ActualGameInformation.PLAYER.getGold());
+		Assert.Equal(0, ActualGameInformation.PLAYER.getNumberOfkeys());
+		Assert.Equal(count("Gold"), ActualGameInformation.PLAYER.getTotalNumberOfGolds());
+		play(2, 0);
+		Assert.NotEqual(seed, ActualGameInformation.getGameSeed());
+	}
+
+	[Fact]
 	public void SpacePartitioningLevelAtEveryDifficulty()
 	{
 		for (int difficulty = 0; difficulty < 3; difficulty++)
@@ -64,12 +80,14 @@ public class LevelTests : Level
 			int from = Scene.objects.Count, gold = ActualGameInformation.PLAYER.getTotalNumberOfGolds();
 			new AgentBasedAlg().generateLevel(21, difficulty);
 			GameObject[] built = Scene.objects.Skip(from).ToArray();
+			new AgentBasedAlg().generateLevel(21, difficulty);
+			Assert.Equal(built.Select(o => o.name + o.transform.position), Scene.objects.Skip(from + built.Length).Select(o => o.name + o.transform.position));
 			Assert.Equal("level", built[0].name);
 			Assert.True(built.Count(o => o.name == "room") > 1 && built.Any(o => o.name == "hallway"));
 			Assert.Single(built, o => o.name == "Floor");
 			Assert.Single(built, o => o.name == "Portal");
 			Assert.DoesNotContain(built, o => o.name == "Roof");
-			Assert.Equal(built.Count(o => o.name == "Gold"), ActualGameInformation.PLAYER.getTotalNumberOfGolds() - gold);
+			Assert.Equal(2 * built.Count(o => o.name == "Gold"), ActualGameInformation.PLAYER.getTotalNumberOfGolds() - gold);
 		}
 	}
 
