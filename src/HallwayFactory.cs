@@ -40,18 +40,8 @@ public class HallwayFactory : IHallwayFactory {
 			wallFactory.createWall (walls[i], hallwayObject);
 		}
 
-		createDoors (hallway.getDoors (wallWidth, hallwayWidth), hallwayObject);
-		createDoors (hallway.getUnlockDoors (wallWidth, hallwayWidth), hallwayObject);
+		RoomFactory.createDoors (hallway.getDoors (wallWidth, hallwayWidth), hallwayObject);
+		RoomFactory.createDoors (hallway.getUnlockDoors (wallWidth, hallwayWidth), hallwayObject);
 		return hallwayObject;
-	}
-
-	private void createDoors (List<IDoorDefinition> doors, GameObject hallwayObject) {
-		// Hallways whose doors belong to the rooms answer null.
-		if (doors == null) {
-			return;
-		}
-		for (int i = 0; i < doors.Count; i++) {
-			doors[i].createDoor (hallwayObject);
-		}
 	}
 }

@@ -38,7 +38,10 @@ public class RoomFactory : IRoomFactory {
 		return roomObject;
 	}
 
-	private void createDoors (List<IDoorDefinition> doors, GameObject roomObject) {
+	/// <summary>
+	/// Also builds the hallways' doors (HallwayFactory).
+	/// </summary>
+	public static void createDoors (List<IDoorDefinition> doors, GameObject roomObject) {
 		// Definitions without doors of a kind answer null instead of an empty list.
 		if (doors == null) {
 			return;
