@@ -4,14 +4,8 @@ using UnityEngine;
 /// Puts the scene's existing player into the start room instead of building a new one.
 /// </summary>
 public class PlayerObject : IRoomObject {
-	/// <summary>
-	/// The level's gold count; not added to the player's total, since each heap adds itself when
-	/// it is built.
-	/// </summary>
-	private int totalNumberOfGold;
-
+	// The level's gold count is not kept: each heap adds itself to the player's total when it is built.
 	public PlayerObject(int totalNumberOfGold) {
-		this.totalNumberOfGold = totalNumberOfGold;
 	}
 
 	public GameObject createRoomObject (GameObject parent, out Vector3 size, out float increasePositionY) {

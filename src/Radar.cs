@@ -125,9 +125,7 @@ public class Radar : MonoBehaviour
 				}
 				
 				
-				// Vector2 conversion takes x and y, so this range check uses height instead of the
-				// z ground axis.
-				if (Vector2.Distance (Player.transform.position, tagLists [i].transform.position) <= distance * Scale) { 
+				if (Vector2.Distance (new Vector2 (Player.transform.position.x, Player.transform.position.z), new Vector2 (tagLists [i].transform.position.x, tagLists [i].transform.position.z)) <= distance * Scale) { 
 					
 					Vector2 pos = ConvertToNavPosition (tagLists [i].transform.position);
 					// Markers inside the radar circle are drawn in place; the others are pinned to

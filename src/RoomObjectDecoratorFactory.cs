@@ -27,9 +27,6 @@ public class RoomObjectDecoratorFactory : IRoomFactory {
 
 		// Read once: some definitions append their keys to the list on every call.
 		List<IRoomObject> roomObjects = room.getRoomObjects ();
-		if (roomObjects == null) {
-			return roomGO;
-		}
 		IEmptySpaceDefinition space = room.getEmptySpace (wallWidth);
 		Vector3 size;
 		float increasePositionY;

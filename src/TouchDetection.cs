@@ -28,9 +28,6 @@ public class TouchDetection : MonoBehaviour {
 	}
 
 	void Update () {
-		if (player == null || characterController == null) {
-			return;
-		}
 		for (int i = 0; i < Input.touchCount; i++) {
 			Touch touch = Input.GetTouch (i);
 			if (touch.phase == TouchPhase.Began && isOnStick (touch.position)) {

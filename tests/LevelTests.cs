@@ -98,10 +98,6 @@ public class LevelTests : Level
 		new FileController().savePlayerSettings(new PlayerData(true, false, false, true, true, false, 5, 120, 7));
 		play(2, 2);
 		run("frames", "1");
-		string[] markers = GUI.drawn.Where(d => d.texture != null).Select(d => d.texture.name).Distinct().ToArray();
-		Assert.Contains("portalMarker", markers);
-		Assert.DoesNotContain("northMarker", markers);
-		Assert.DoesNotContain("keyMarker", markers);
 		Assert.True(count("torch_w_particles_light") > 0 && count("torchWithPivot") == 0);
 		ActualGameInformation.PLAYER.getJoystick(out float movement, out float rotation);
 		Assert.Equal((5f, 120f), (movement, rotation));

@@ -117,8 +117,10 @@ public class PlayTests : Level
 	[Fact]
 	public void RadarDrawsTheChosenTargetsTurnedWithThePlayer()
 	{
-		new FileController().savePlayerSettings(new PlayerData(true, true, false, true, false, true, 3.5f, 90, 7));
+		new FileController().savePlayerSettings(new PlayerData(true, true, false, true, true, true, 3.5f, 90, 7));
 		play(2, 0);
+		// Gold lies beyond its distance of 30 along z only, so none of it is drawn.
+		foreach (GameObject gold in GameObject.FindGameObjectsWithTag("Gold")) gold.transform.position = player.position + new Vector3(0, 0, 40);
 		run("turn", "0.5", "0", "20");
 		run("frames", "1");
 		GUIDrawn[] markers = GUI.drawn.Where(d => d.texture.name.EndsWith("Marker")).ToArray();

@@ -16,11 +16,6 @@ namespace UnityEngine
 			return gameObject.GetComponent<T>();
 		}
 
-		public T[] GetComponents<T>()
-		{
-			return gameObject.GetComponents<T>();
-		}
-
 		internal virtual Component copy()
 		{
 			return (Component)MemberwiseClone();

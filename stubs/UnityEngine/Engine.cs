@@ -105,7 +105,6 @@ namespace UnityEngine
 			if (File.Exists(file + ".prefab.json")) asset = Placeholder.build(File.ReadAllText(file + ".prefab.json"));
 			else if (File.Exists(file + ".mat")) asset = new Material { name = Path.GetFileName(path) };
 			else if (File.Exists(file + ".txt")) asset = new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file + ".txt") };
-			else if (File.Exists(file)) asset = new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
 			if (asset != null) loaded[path] = asset;
 			return asset;
 		}
