@@ -328,7 +328,7 @@ public class ComplexIntervalSP :  IIntervalSP
             if (help > 0)
             {
                 List<IntervalSP> list = this.intervals[i].removeInterval(sForRemove, eForRemove, help);
-                this.intervals.AddRange(list);
+                newList.AddRange(list);
             }
             else
             {
@@ -341,7 +341,7 @@ public class ComplexIntervalSP :  IIntervalSP
     }
 
     /// <summary>
-    /// Returns true when at least one sub-interval is non-empty.
+    /// Returns true when every sub-interval is empty.
     /// </summary>
     public bool isEmpty()
     {
@@ -349,13 +349,13 @@ public class ComplexIntervalSP :  IIntervalSP
         {
             if (!this.intervals[i].isEmpty())
             {
-                return true;
+                return false;
             }
         }
 
         DebugInfo.error("ComplexInterval is EMPTY !!!!!");
 
-        return false;
+        return true;
     }
 
     public bool contains(float connectionPoint)

@@ -140,7 +140,7 @@ public class ZHallwayContainerSP : IHallwayDefinition, IHallwayContainerSP, IInt
             }
         } else {
             interval = new IntervalSP(getStartPoint().x, getEndPoint().x);
-            interval.removeInterval(sHallways[1].getStartPoint().x - hallwayWidth / 2, sHallways[1].getStartPoint().x + hallwayWidth / 2);
+            interval = interval.removeInterval(sHallways[1].getStartPoint().x - hallwayWidth / 2, sHallways[1].getStartPoint().x + hallwayWidth / 2);
 
             for (int i = 0; i < intersectionHallways.Count; i++) {
                 if (intersectionHallways[i].getStartPoint().y >= getStartPoint().y) {
@@ -593,7 +593,7 @@ public class ZHallwayContainerSP : IHallwayDefinition, IHallwayContainerSP, IInt
     }
 
     public string print() {
-        if (DebugInfo.isDebug()) {
+        if (!DebugInfo.isDebug()) {
             return string.Empty;
         }
         return "ZHallway: \n startPoint: [" + getStartPoint().x + "," + getStartPoint().y + "];[" + getEndPoint().x + "," + getEndPoint().y + "]; vertical: " + vertical;
