@@ -474,6 +474,7 @@ public class ConnectRoomStrategy : IConnectRoomsStrategy
                 leftMiddlePoint = leftNode.getMiddlePoint(rightNode, verticallyDivided);
                 DebugInfo.normal("connectionPoint: " + connectionPoint + ", middlePoint: " + leftMiddlePoint);
                 DebugInfo.normal("leftNode == lastLeft : " + (leftNode == lastLeft) + " lastRight == rightNode : " + (lastRight == rightNode));
+                connectionPoint = leftMiddlePoint;
             } while (lastLeft == null || lastRight == null || leftNode != lastLeft || lastRight != rightNode);
         }
         else
