@@ -29,9 +29,9 @@ public class TorchDecorator : IRoomFactory {
 		// The check picks the prefab path once per instance, so changing the player's particle
 		// setting only affects decorators built afterwards.
 		if (ActualGameInformation.PLAYER != null && ActualGameInformation.PLAYER.isUsingParticles ()) {
-			this.prefabPath = PREFAB_PATH;
-		} else {
 			this.prefabPath = PREFAB_PATH2;
+		} else {
+			this.prefabPath = PREFAB_PATH;
 		}
 
 	}
@@ -482,8 +482,7 @@ public class TorchDecorator : IRoomFactory {
 	#endregion
 
 	/// <summary>
-	/// Only changes the path chosen by decorators constructed afterwards, and has no effect once
-	/// the static prefab has been loaded.
+	/// Sets the plain torch's path, used with particles off, by decorators constructed afterwards.
 	/// </summary>
 	public static void setPrefabPath (string path) {
 		PREFAB_PATH = path;

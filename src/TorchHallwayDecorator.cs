@@ -27,9 +27,9 @@ public class TorchHallwayDecorator : IHallwayFactory {
 		this.endDistance = endDistance;
 		this.isCorner = isCorner;
 		if (ActualGameInformation.PLAYER != null && ActualGameInformation.PLAYER.isUsingParticles()) {
-			this.prefabPath = PREFAB_PATH;
-		} else {
 			this.prefabPath = PREFAB_PATH2;
+		} else {
+			this.prefabPath = PREFAB_PATH;
 		}
 	}
 

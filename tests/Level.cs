@@ -47,7 +47,7 @@ public abstract class Level : Play
 		Assert.True(count("room") > 1, "rooms");
 		Assert.True(count("hallway") > 0, "hallways");
 		Assert.True(count("wall") > count("room"), "walls");
-		Assert.True(count("torchWithPivot") > 0, "torches");
+		Assert.True(count("torch_w_particles_light") > 0, "torches");
 		Assert.Equal(1, count("Floor"));
 		Assert.Equal(1, count("Roof"));
 		Assert.Equal(1, count("Portal"));

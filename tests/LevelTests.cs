@@ -98,7 +98,7 @@ public class LevelTests : Level
 		new FileController().savePlayerSettings(new PlayerData(true, false, false, true, true, false, 5, 120, 7));
 		play(2, 2);
 		run("frames", "1");
-		Assert.True(count("torch_w_particles_light") > 0 && count("torchWithPivot") == 0);
+		Assert.True(count("torchWithPivot") > 0 && count("torch_w_particles_light") == 0);
 		ActualGameInformation.PLAYER.getJoystick(out float movement, out float rotation);
 		Assert.Equal((5f, 120f), (movement, rotation));
 
@@ -106,6 +106,6 @@ public class LevelTests : Level
 		play(2, 0);
 		run("frames", "1");
 		Assert.DoesNotContain(GUI.drawn, d => d.texture != null);
-		Assert.True(count("torchWithPivot") > 0);
+		Assert.True(count("torch_w_particles_light") > 0 && count("torchWithPivot") == 0);
 	}
 }
