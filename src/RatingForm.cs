@@ -23,7 +23,7 @@ public class RatingForm : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Only a parse failure shows the warning; any integer, including ones outside 1-10, is sent.
+	/// Text that is no number from 1 to 10 shows the warning and is not sent.
 	/// </summary>
 	private void onSendrankingButtonClick () {
 
@@ -32,6 +32,11 @@ public class RatingForm : MonoBehaviour {
 			ranking = int.Parse(experiment_idField.text);
 		} catch (Exception e) {
 			DebugInfo.error ("fail parsing: "+e);
+			currentHideTime = Time.time+HIDE_TIME;
+			displayWarning = true;
+			return;
+		}
+		if (ranking < 1 || ranking > 10) {
 			currentHideTime = Time.time+HIDE_TIME;
 			displayWarning = true;
 			return;
@@ -49,7 +54,7 @@ public class RatingForm : MonoBehaviour {
 	
 	void OnGUI () {
 		if (displayWarning) {
-			// The warning shows for HIDE_TIME seconds after the failed parse, then clears itself.
+			// The warning shows for HIDE_TIME seconds after the rejected rating, then clears itself.
 			if (Time.time <= currentHideTime && currentHideTime > 0) {
 				RectTransform tbTransform = experiment_idField.GetComponent<RectTransform>();
 				float x = tbTransform.position.x;

@@ -120,9 +120,8 @@ public class TorchHallwayDecorator : IHallwayFactory {
 			torchPositionEnd = hallwayDefaultEndPosition - endDistance;
 		}
 
-		// A negative span truncates to zero or less, yet the inclusive loop below still places one
-		// torch at the start position.
-		int numberOfIterations = (int) ((torchPositionEnd - torchPositionStart) / distance);
+		// Rounded down, so a negative span (end before start) places no torch in the loop below.
+		int numberOfIterations = (int) System.Math.Floor ((torchPositionEnd - torchPositionStart) / distance);
 		float offset = 0;
 		if (numberOfIterations > 0) {
 			offset = (torchPositionEnd - torchPositionStart) % distance / numberOfIterations;
@@ -169,7 +168,7 @@ public class TorchHallwayDecorator : IHallwayFactory {
 			torchPositionEnd = hallwayDefaultEndPosition - endDistance;
 		}
 
-		int numberOfIterations = (int) ((torchPositionEnd - torchPositionStart) / distance);
+		int numberOfIterations = (int) System.Math.Floor ((torchPositionEnd - torchPositionStart) / distance);
 		float offset = 0;
 		if (numberOfIterations > 0) {
 			offset = (torchPositionEnd - torchPositionStart) % distance / numberOfIterations;

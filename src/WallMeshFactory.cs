@@ -181,11 +181,8 @@ public class WallMeshFactory : IWallMeshFactory {
 	/// <param name="materialPath">Material path.</param>
 	public void setMaterialPath (string materialPath) {
 		this.materialPath = materialPath;
-		// The material is reloaded only if one was already loaded; otherwise the new path waits
-		// for the next constructor to load it.
-		if (wallMaterial != null) {
-			wallMaterial = Resources.Load(materialPath) as Material;
-		}
+		// Loaded at once, also when the default failed to load: later constructors use their own path.
+		wallMaterial = Resources.Load(materialPath) as Material;
 	}
 
 	/// <summary>
