@@ -10,13 +10,14 @@ public class ActivityTransformStrategy : IActivityTransformStrategy {
 	}
 
 	/// <summary>
-	/// A start activity is swapped for the rule's start activities without linking edges; any other
-	/// activity has its in and out neighbours attached to the rule graph's ends.
+	/// A start activity is swapped for the rule's start activities, having no in neighbours to link;
+	/// any activity has its in and out neighbours attached to the rule graph's ends.
 	/// </summary>
 	protected override void connectTransformationGraph(IGraph mainGraph, IActivityVertex activityToTransform, IGraph transformationGraph) {
 		if (mainGraph.getStartActivities().Contains(activityToTransform)) {
 			mainGraph.removeStartActivity(activityToTransform);
 			mainGraph.addStartActivities(transformationGraph.getStartActivities());
+			transformationGraph.connectEnd(activityToTransform.getActivityDirectedOut(), this.rnd);
 			mainGraph.removeUnterminalActivity(activityToTransform);
 			activityToTransform.destroy();
 			// Minus one because the replaced activity leaves the graph while all rule activities

@@ -116,8 +116,11 @@ public class DownDirectionGB : IDirectionGB {
 				allDirections.RemoveAt(randPosition);
 				break;
 			case 2:
-				// if down direction, place the same direction
-				if (allDirections.Contains(this)) {
+				// With down alone free, one empty node below branches left and down.
+				if (allDirections.Count == 1 && allDirections.Contains(this)) {
+					IDirectionGB.placeEmptyWithTwoDirectedOut(actualNode, LeftDirectionGB.getInstance(), this, byDescendant[0], byDescendant[1]);
+					allDirections.Remove(this);
+				} else if (allDirections.Contains(this)) { // if down direction, place the same direction
 					// Two neighbouring entries are used, so the start index leaves room for index
 					// + 1; with three directions the pair starts at 0 or 1.
 					int randPosition2 = rnd.getRandomInt(allDirections.Count - 2);
@@ -160,6 +163,7 @@ public class DownDirectionGB : IDirectionGB {
 					// Without an up node the first descendant goes straight down and the other two
 					// share an empty node to the side.
 					placeToDirection(actualNode, byDescendant[0]);
+					allDirections.Remove(this);
 					// do as before
 					IDirectionGB dir;
 					if (allDirections.Contains(LeftDirectionGB.getInstance())) {
@@ -352,18 +356,23 @@ public class DownDirectionGB : IDirectionGB {
 			newPosY = (int)leftNode.getYPosition();
 		}
 		newPosY--;
+		// The up predecessor gives the column; without one the join point goes beside its left or
+		// right predecessor.
+		int newPosX = upNode != null ? (int)upNode.getXPosition() : leftNode != null ? (int)leftNode.getXPosition() + 1 : (int)rightNode.getXPosition() - 1;
 		//position set
-		joinPoint.setXPosition((int)upNode.getXPosition());
+		joinPoint.setXPosition(newPosX);
 		joinPoint.setYPosition(newPosY);
 		//empty hallways set
-		placeEmptyNodesBetweenNodes(upNode, joinPoint, ref gridObject);
+		if (upNode != null) {
+			placeEmptyNodesBetweenNodes(upNode, joinPoint, ref gridObject);
+		}
 		//move of nodes to Direction
-		if (!gridObject.isEmpty((int)upNode.getXPosition(), newPosY)) {
+		if (!gridObject.isEmpty(newPosX, newPosY)) {
 			// Only shifts cells when the target cell is filled; otherwise the join point is placed
 			// straight into it.
-			IDirectionGB.createSpace(joinPoint, this, new Vector2Int((int)upNode.getXPosition(), newPosY), ref gridObject, true);
+			IDirectionGB.createSpace(joinPoint, this, new Vector2Int(newPosX, newPosY), ref gridObject, true);
 		}
-		gridObject.place((int)upNode.getXPosition(), newPosY, joinPoint);
+		gridObject.place(newPosX, newPosY, joinPoint);
 
 		// A side predecessor not yet on the join row is moved down to it and the gap above it is
 		// filled with empty nodes, so all predecessors end on one row.
@@ -435,9 +444,17 @@ public class DownDirectionGB : IDirectionGB {
 	/// <param name="actualNode">actual node to move</param>
 	/// <param name="gridObject">grid that is changed</param>
 	public override void moveAllToDirection(IActivityVertex actualNode, ref IGrid2D gridObject) {
-		// Moves only when the cell below is free; otherwise nothing changes.
-		if (gridObject.isEmpty((int)actualNode.getXPosition(), (int)actualNode.getYPosition() - 1)) {
-			int actualRow = (int)actualNode.getYPosition();
+		// Moves only when the cells below the node and all its row neighbours are free; otherwise
+		// nothing changes.
+		int actualRow = (int)actualNode.getYPosition();
+		bool free = gridObject.isEmpty((int)actualNode.getXPosition(), actualRow - 1);
+		for (IActivityVertex n = actualNode.getRightNode(); n != null && free; n = n.getRightNode()) {
+			free = gridObject.isEmpty((int)n.getXPosition(), actualRow - 1);
+		}
+		for (IActivityVertex n = actualNode.getLeftNode(); n != null && free; n = n.getLeftNode()) {
+			free = gridObject.isEmpty((int)n.getXPosition(), actualRow - 1);
+		}
+		if (free) {
 			gridObject.remove((int)actualNode.getXPosition(), actualRow);
 			gridObject.place((int)actualNode.getXPosition(), actualRow - 1, actualNode);
 			IActivityVertex rightNode = actualNode.getRightNode();
@@ -448,18 +465,21 @@ public class DownDirectionGB : IDirectionGB {
 				// neighbour's placed up node is pulled after it recursively.
 				gridObject.place((int)rightNode.getXPosition(), actualRow - 1, rightNode);
 				gridObject.remove((int)rightNode.getXPosition(), actualRow);
-				rightNode = rightNode.getRightNode();
-				if (rightNode != null && rightNode.getUpNode() != null && rightNode.getUpNode().isPlaced()) {
+				if (rightNode.getUpNode() != null && rightNode.getUpNode().isPlaced()) {
 					moveAllToDirection(rightNode.getUpNode(), ref gridObject);// recursion, since it moves from the bottom up
 				}
+				rightNode = rightNode.getRightNode();
 			}
 			while (leftNode != null) {
 				gridObject.place((int)leftNode.getXPosition(), actualRow - 1, leftNode);
 				gridObject.remove((int)leftNode.getXPosition(), actualRow);
-				leftNode = leftNode.getLeftNode();
-				if (leftNode != null && leftNode.getUpNode() != null && leftNode.getUpNode().isPlaced()) {
+				if (leftNode.getUpNode() != null && leftNode.getUpNode().isPlaced()) {
 					moveAllToDirection(leftNode.getUpNode(), ref gridObject);
 				}
+				leftNode = leftNode.getLeftNode();
+			}
+			if (actualNode.getUpNode() != null && actualNode.getUpNode().isPlaced()) {
+				moveAllToDirection(actualNode.getUpNode(), ref gridObject);
 			}
 		}
 	}

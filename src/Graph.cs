@@ -101,15 +101,16 @@ public class Graph : IGraph
         while (activityQueue.Count > 0)
         {
             tmpActivity = activityQueue.Dequeue();
+            int index = indexInQueue.Dequeue();
 
             if (visitedList.Contains(tmpActivity))
                 continue;
 
             visitedList.Add(tmpActivity);
 
-            // The index dequeued here is the position within the parent's out list, not a global
-            // counter.
-            graphOut += tmpActivity.getFullID() + ", i:" + indexInQueue.Dequeue()
+            // The index is the position within the parent's out list, not a global counter; it is
+            // dequeued with its vertex, so a skipped vertex takes its index along.
+            graphOut += tmpActivity.getFullID() + ", i:" + index
                             + ",DirectedOut: " + tmpActivity.getActivityDirectedOut().Count
                             + ",DirectedIn: " + tmpActivity.getActivityDirectedIn().Count
                             + ",descendant: " + (tmpActivity.getDescendant() != null ? tmpActivity.getDescendant().getFullID() : string.Empty)

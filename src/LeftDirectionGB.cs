@@ -90,9 +90,15 @@ public class LeftDirectionGB : IDirectionGB
                 allDirections.RemoveAt(index);
                 break;
             case 2:
-                // Two descendants with left still free take two adjacent entries of allDirections.
-                // index2 is limited to Count - 2 so that index2 + 1 stays in range.
-                if (allDirections.Contains(this))
+                // With left alone free, one empty room to the left branches up and left.
+                if (allDirections.Count == 1 && allDirections.Contains(this))
+                {
+                    IDirectionGB.placeEmptyWithTwoDirectedOut(actualNode, UpDirectionGB.getInstance(), this, byDescendant[0], byDescendant[1]);
+                    allDirections.Remove(this);
+                }
+                // Two descendants with left and another direction free take two adjacent entries
+                // of allDirections. index2 is limited to Count - 2 so that index2 + 1 stays in range.
+                else if (allDirections.Contains(this))
                 {
                     int index2 = rnd.getRandomInt(allDirections.Count - 2);
                     allDirections[index2].placeToDirection(actualNode, byDescendant[0]);
@@ -142,6 +148,7 @@ public class LeftDirectionGB : IDirectionGB
                     // Otherwise the first descendant goes left, and the other two share an empty
                     // room in a vertical direction.
                     placeToDirection(actualNode, byDescendant[0]);
+                    allDirections.Remove(this);
                     IDirectionGB dirToUse;
                     if (allDirections.Contains(UpDirectionGB.getInstance()))
                     {
@@ -303,8 +310,8 @@ public class LeftDirectionGB : IDirectionGB
 
     /// <summary>
     /// The join point goes one column left of the leftmost incoming predecessor, on the right
-    /// predecessor's row. The name minNodeY holds an X coordinate. rightNode is dereferenced
-    /// without a null check, so a join point placed this way needs a right incoming node.
+    /// predecessor's row, or beside an up or down one when it has none. The name minNodeY holds an
+    /// X coordinate.
     /// </summary>
     public override void placeFinalJoinPoint(IActivityVertex joinPoint, ref IGrid2D gridObject)
     {
@@ -329,17 +336,21 @@ public class LeftDirectionGB : IDirectionGB
         }
 
         minNodeY -= 1;
+        int joinY = rightNode != null ? (int)rightNode.getYPosition() : upNode != null ? (int)upNode.getYPosition() - 1 : (int)downNode.getYPosition() + 1;
         joinPoint.setXPosition(minNodeY);
-        joinPoint.setYPosition((int)rightNode.getYPosition());
+        joinPoint.setYPosition(joinY);
         
         // Corridor rooms are inserted before the join point is put on the grid, so the gap between
         // the right predecessor and the join column is already linked.
-        placeEmptyNodesBetweenNodes(rightNode, joinPoint, ref gridObject);
-        if (!gridObject.isEmpty(minNodeY, (int)rightNode.getYPosition()))
+        if (rightNode != null)
         {
-            IDirectionGB.createSpace(joinPoint, this, new Vector2Int(minNodeY, (int)rightNode.getYPosition()), ref gridObject, true);
+            placeEmptyNodesBetweenNodes(rightNode, joinPoint, ref gridObject);
         }
-        gridObject.place(minNodeY, (int)rightNode.getYPosition(), joinPoint);
+        if (!gridObject.isEmpty(minNodeY, joinY))
+        {
+            IDirectionGB.createSpace(joinPoint, this, new Vector2Int(minNodeY, joinY), ref gridObject, true);
+        }
+        gridObject.place(minNodeY, joinY, joinPoint);
 
         // An up or down predecessor that is not already in the join column is taken off its old
         // cell and moved there. Its gap to its own right node is then filled with corridor rooms.

@@ -9,6 +9,8 @@ using System.Linq;
  * */
 public class OrthogonalityConstructer : IOrthogonalityConstructor
 {
+    private IGraph graph;
+
     public OrthogonalityConstructer() { }
 
     /// <summary>
@@ -17,6 +19,7 @@ public class OrthogonalityConstructer : IOrthogonalityConstructor
     /// </summary>
     public void transformGraphToOrthogonal(ref IGraph graph)
     {
+        this.graph = graph;
         List<IActivityVertex> startActivities = graph.getStartActivities(); //found all start activities
         transformGraphToOrthogonal(startActivities);
         graph.print();
@@ -37,7 +40,8 @@ public class OrthogonalityConstructer : IOrthogonalityConstructor
     private void transformGraphToOrthogonal(IActivityVertex activity)
     {
         reduceIfNeeded(activity);
-        List<IActivityVertex> nextActivities = activity.getActivityDirectedOut();
+        // A copy, as reducing a next activity's in edges rewrites this activity's out list.
+        List<IActivityVertex> nextActivities = new List<IActivityVertex>(activity.getActivityDirectedOut());
         foreach (var nextActivity in nextActivities)
         {
             transformGraphToOrthogonal(nextActivity);
@@ -46,8 +50,7 @@ public class OrthogonalityConstructer : IOrthogonalityConstructor
 
     private void reduceIfNeeded(IActivityVertex activity)
     {
-        // reduceLeft and reduceRight leave the edge counts unchanged, so an activity that needs
-        // reducing keeps this loop running.
+        // reduceLeft and reduceRight each take one edge off the activity, so the loop ends.
         while(isNeedToReduce(activity))
         {
             if(isNeedToReduceLeft(activity))
@@ -80,6 +83,18 @@ public class OrthogonalityConstructer : IOrthogonalityConstructor
             DebugInfo.error("activityToReduceLeft has on left side less edges than 3");
             return;
         }
+        // The first two incoming activities are joined in a new empty activity that leads in.
+        IActivityVertex joint = ActivityFactory.getInstance().createActivityVertex('e', 0, 0);
+        for(int i = 0; i < 2; i++)
+        {
+            IActivityVertex from = activityToReduceLeft.getActivityDirectedIn()[0];
+            from.setOverActivityDirectedOut(joint, activityToReduceLeft);
+            joint.addActivityDirectedIn(from);
+            activityToReduceLeft.removeActivityDirectedIn(from);
+        }
+        joint.addActivityDirectedOut(activityToReduceLeft);
+        activityToReduceLeft.addActivityDirectedIn(joint);
+        graph.addNumberOfActivities(1);
     }
 
     private void reduceRight(IActivityVertex activityToReduceRight)
@@ -90,6 +105,18 @@ public class OrthogonalityConstructer : IOrthogonalityConstructor
             DebugInfo.error("activityToReduceLeft has on right side less edges than 3");
             return;
         }
+        // The first two outgoing activities are reached through a new empty activity that diverges.
+        IActivityVertex diverging = ActivityFactory.getInstance().createActivityVertex('e', 0, 0);
+        for(int i = 0; i < 2; i++)
+        {
+            IActivityVertex to = activityToReduceRight.getActivityDirectedOut()[0];
+            to.setOverActivityDirectedIn(diverging, activityToReduceRight);
+            diverging.addActivityDirectedOut(to);
+            activityToReduceRight.removeActivityDirectedOut(to);
+        }
+        diverging.addActivityDirectedIn(activityToReduceRight);
+        activityToReduceRight.addActivityDirectedOut(diverging);
+        graph.addNumberOfActivities(1);
     }
 
     private List<IActivityVertex> getGroupWithClosestCommonPredecessorLeft(IActivityVertex activityToReduceLeft)

@@ -92,9 +92,15 @@ public class RightDirectionGB : IDirectionGB
                 allDirections.RemoveAt(index);
                 break;
             case 2:
-                // Two descendants with right still free take two adjacent entries of
-                // allDirections; index2 + 1 stays in range.
-                if (allDirections.Contains(this))
+                // With right alone free, one empty room to the right branches up and right.
+                if (allDirections.Count == 1 && allDirections.Contains(this))
+                {
+                    IDirectionGB.placeEmptyWithTwoDirectedOut(actualNode, UpDirectionGB.getInstance(), this, byDescendant[0], byDescendant[1]);
+                    allDirections.Remove(this);
+                }
+                // Two descendants with right and another direction free take two adjacent entries
+                // of allDirections; index2 + 1 stays in range.
+                else if (allDirections.Contains(this))
                 {
                     int index2 = rnd.getRandomInt(allDirections.Count - 2);
                     allDirections[index2].placeToDirection(actualNode, byDescendant[0]);
@@ -142,6 +148,7 @@ public class RightDirectionGB : IDirectionGB
                     // Otherwise the first descendant goes right, and the other two share an empty
                     // room in a vertical direction.
                     placeToDirection(actualNode, byDescendant[0]);
+                    allDirections.Remove(this);
                     IDirectionGB dirToUse;
                     if (allDirections.Contains(UpDirectionGB.getInstance()))
                     {
@@ -295,8 +302,7 @@ public class RightDirectionGB : IDirectionGB
 
     /// <summary>
     /// The join point goes one column right of the rightmost incoming predecessor, on the left
-    /// predecessor's row. leftNode is dereferenced without a null check, so a join point placed
-    /// this way needs a left incoming node.
+    /// predecessor's row, or beside an up or down one when it has none.
     /// </summary>
     public override void placeFinalJoinPoint(IActivityVertex joinPoint, ref IGrid2D gridObject)
     {
@@ -321,17 +327,21 @@ public class RightDirectionGB : IDirectionGB
         }
 
         maxNodeX += 1;
+        int joinY = leftNode != null ? (int)leftNode.getYPosition() : upNode != null ? (int)upNode.getYPosition() - 1 : (int)downNode.getYPosition() + 1;
         joinPoint.setXPosition(maxNodeX);
-        joinPoint.setYPosition((int)leftNode.getYPosition());
+        joinPoint.setYPosition(joinY);
 
         // Corridor rooms are inserted before the join point is put on the grid, so the gap between
         // the left predecessor and the join column is already linked.
-        placeEmptyNodesBetweenNodes(leftNode, joinPoint, ref gridObject);
-        if (!gridObject.isEmpty(maxNodeX, (int)leftNode.getYPosition()))
+        if (leftNode != null)
         {
-            IDirectionGB.createSpace(joinPoint, this, new Vector2Int(maxNodeX, (int)leftNode.getYPosition()), ref gridObject, true);
+            placeEmptyNodesBetweenNodes(leftNode, joinPoint, ref gridObject);
         }
-        gridObject.place(maxNodeX, (int)leftNode.getYPosition(), joinPoint);
+        if (!gridObject.isEmpty(maxNodeX, joinY))
+        {
+            IDirectionGB.createSpace(joinPoint, this, new Vector2Int(maxNodeX, joinY), ref gridObject, true);
+        }
+        gridObject.place(maxNodeX, joinY, joinPoint);
 
         // An up or down predecessor that is not already in the join column is taken off its old
         // cell and moved there. Its gap to its own left node is then filled with corridor rooms.

@@ -120,9 +120,15 @@ public class UpDirectionGB : IDirectionGB
 
                 break;
             case 2:
-                // With Up free, two adjacent free directions are taken. randomI stops at Count - 2
-                // so that randomI + 1 stays in range.
-                if (allDirections.Contains(this))
+                // With Up alone free, one empty node above branches left and up.
+                if (allDirections.Count == 1 && allDirections.Contains(this))
+                {
+                    IDirectionGB.placeEmptyWithTwoDirectedOut(actualNode, LeftDirectionGB.getInstance(), this, byDescendant[0], byDescendant[1]);
+                    allDirections.Remove(this);
+                }
+                // With Up and another direction free, two adjacent free directions are taken.
+                // randomI stops at Count - 2 so that randomI + 1 stays in range.
+                else if (allDirections.Contains(this))
                 {
                     int randomI = rnd.getRandomInt(allDirections.Count - 2);
 
@@ -181,6 +187,7 @@ public class UpDirectionGB : IDirectionGB
                     // Otherwise the first descendant goes straight up and the other two branch
                     // through one empty node on a side.
                     this.placeToDirection(actualNode, byDescendant[0]);
+                    allDirections.Remove(this);
 
                     IDirectionGB newDirection;
 
@@ -377,8 +384,8 @@ public class UpDirectionGB : IDirectionGB
 
     /// <summary>
     /// Places the join point one row above the highest of its incoming nodes, in the column of its
-    /// down predecessor. Side predecessors are then raised to that same row. downNode must be
-    /// non-null because its X is read without a check.
+    /// down predecessor, or beside a side one when it has none. Side predecessors are then raised
+    /// to that same row.
     /// </summary>
     public override void placeFinalJoinPoint(IActivityVertex joinPoint, ref IGrid2D gridObject)
     {
@@ -404,16 +411,21 @@ public class UpDirectionGB : IDirectionGB
 
         // Example: incoming nodes at rows 3 and 6 put the join point at row 7.
         yPos++;
+        // Without a down predecessor the join point goes beside its left or right predecessor.
+        int xPos = downNode != null ? (int)downNode.getXPosition() : leftNode != null ? (int)leftNode.getXPosition() + 1 : (int)rightNode.getXPosition() - 1;
 
-        joinPoint.setXPosition((int)downNode.getXPosition());
+        joinPoint.setXPosition(xPos);
         joinPoint.setYPosition(yPos);
-        placeEmptyNodesBetweenNodes(downNode, joinPoint, ref gridObject);
-
-        if (!gridObject.isEmpty((int)downNode.getXPosition(), yPos))
+        if (downNode != null)
         {
-            IDirectionGB.createSpace(joinPoint, this, new Vector2Int((int)downNode.getXPosition(), yPos), ref gridObject, true);
+            placeEmptyNodesBetweenNodes(downNode, joinPoint, ref gridObject);
         }
-        gridObject.place((int)downNode.getXPosition(), yPos, joinPoint);
+
+        if (!gridObject.isEmpty(xPos, yPos))
+        {
+            IDirectionGB.createSpace(joinPoint, this, new Vector2Int(xPos, yPos), ref gridObject, true);
+        }
+        gridObject.place(xPos, yPos, joinPoint);
 
         // A side predecessor not yet in the join row is removed, raised and placed again. The gap
         // below it is filled with empty hallway nodes.
