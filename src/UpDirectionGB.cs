@@ -503,14 +503,24 @@ public class UpDirectionGB : IDirectionGB
     }
 
     /// <summary>
-    /// Lifts actualNode and its whole left/right chain by one row, but only when the cell above
-    /// actualNode is empty. Placed down neighbours of chain members are lifted recursively.
+    /// Lifts actualNode and its whole left/right chain by one row, but only when the cells above
+    /// actualNode and its chain are empty. Placed down neighbours of the node and its chain members
+    /// are lifted recursively.
     /// </summary>
     public override void moveAllToDirection(IActivityVertex actualNode, ref IGrid2D gridObject)
     {
-        if (gridObject.isEmpty((int)actualNode.getXPosition(), (int)actualNode.getYPosition() + 1))
+        int yPos = (int)actualNode.getYPosition();
+        bool free = gridObject.isEmpty((int)actualNode.getXPosition(), yPos + 1);
+        for (IActivityVertex n = actualNode.getRightNode(); n != null && free; n = n.getRightNode())
         {
-            int yPos = (int)actualNode.getYPosition();
+            free = gridObject.isEmpty((int)n.getXPosition(), yPos + 1);
+        }
+        for (IActivityVertex n = actualNode.getLeftNode(); n != null && free; n = n.getLeftNode())
+        {
+            free = gridObject.isEmpty((int)n.getXPosition(), yPos + 1);
+        }
+        if (free)
+        {
 
             gridObject.remove((int)actualNode.getXPosition(), yPos);
             gridObject.place((int)actualNode.getXPosition(), yPos + 1, actualNode);
@@ -544,6 +554,10 @@ public class UpDirectionGB : IDirectionGB
                 nodeHelperLeft = nodeHelperLeft.getLeftNode();
             }
 
+            if (actualNode.getDownNode() != null && actualNode.getDownNode().isPlaced())
+            {
+                moveAllToDirection(actualNode.getDownNode(), ref gridObject);
+            }
         }
     }
 

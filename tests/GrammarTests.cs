@@ -129,36 +129,45 @@ public class GrammarTests : Level
 	}
 
 	[Fact]
-	public void MovingARowDownLeavesAnOccupiedCellUnderANeighbour()
+	public void MovingARowLeavesAnOccupiedCellBesideANeighbour()
 	{
-		IGrid2D grid = new Grid2D(100, 100);
-		IActivityVertex first = vertex('r'), second = vertex('r'), under = vertex('r');
-		grid.place(50, 50, first);
-		grid.place(51, 50, second);
-		grid.place(51, 49, under);
-		RightDirectionGB.getInstance().placeToDirection(first, second);
-		DownDirectionGB.getInstance().moveAllToDirection(first, ref grid);
-		Assert.Same(under, grid.getPosition(51, 49));
-		Assert.Same(first, grid.getPosition(50, 50));
+		foreach (IDirectionGB direction in new[] { DownDirectionGB.getInstance(), UpDirectionGB.getInstance() })
+		{
+			IGrid2D grid = new Grid2D(100, 100);
+			IActivityVertex first = vertex('r'), second = vertex('r'), other = vertex('r');
+			Vector2Int next = direction.getShiftPosition(51, 50);
+			grid.place(50, 50, first);
+			grid.place(51, 50, second);
+			grid.place(next.getX(), next.getY(), other);
+			RightDirectionGB.getInstance().placeToDirection(first, second);
+			direction.moveAllToDirection(first, ref grid);
+			Assert.Same(other, grid.getPosition(next.getX(), next.getY()));
+			Assert.Same(first, grid.getPosition(50, 50));
+		}
 	}
 
 	[Fact]
-	public void MovingARowDownTakesItsUpNodesAlong()
+	public void MovingARowTakesTheNodesBehindItAlong()
 	{
-		IGrid2D grid = new Grid2D(100, 100);
-		IActivityVertex[] row = { vertex('r'), vertex('r'), vertex('r') }, above = { vertex('r'), vertex('r'), vertex('r') };
-		for (int i = 0; i < 3; i++)
+		foreach (IDirectionGB direction in new[] { DownDirectionGB.getInstance(), UpDirectionGB.getInstance() })
 		{
-			grid.place(50 + i, 50, row[i]);
-			grid.place(50 + i, 51, above[i]);
-			UpDirectionGB.getInstance().placeToDirection(row[i], above[i]);
-			if (i > 0) RightDirectionGB.getInstance().placeToDirection(row[i - 1], row[i]);
-		}
-		DownDirectionGB.getInstance().moveAllToDirection(row[0], ref grid);
-		for (int i = 0; i < 3; i++)
-		{
-			Assert.Same(row[i], grid.getPosition(50 + i, 49));
-			Assert.Same(above[i], grid.getPosition(50 + i, 50));
+			IGrid2D grid = new Grid2D(100, 100);
+			IActivityVertex[] row = { vertex('r'), vertex('r'), vertex('r') }, behind = { vertex('r'), vertex('r'), vertex('r') };
+			for (int i = 0; i < 3; i++)
+			{
+				Vector2Int back = direction.getOppositeDirection().getShiftPosition(50 + i, 50);
+				grid.place(50 + i, 50, row[i]);
+				grid.place(back.getX(), back.getY(), behind[i]);
+				direction.getOppositeDirection().placeToDirection(row[i], behind[i]);
+				if (i > 0) RightDirectionGB.getInstance().placeToDirection(row[i - 1], row[i]);
+			}
+			direction.moveAllToDirection(row[0], ref grid);
+			for (int i = 0; i < 3; i++)
+			{
+				Vector2Int moved = direction.getShiftPosition(50 + i, 50);
+				Assert.Same(row[i], grid.getPosition(moved.getX(), moved.getY()));
+				Assert.Same(behind[i], grid.getPosition(50 + i, 50));
+			}
 		}
 	}
 }
