@@ -521,7 +521,6 @@ public class UpDirectionGB : IDirectionGB
         }
         if (free)
         {
-
             gridObject.remove((int)actualNode.getXPosition(), yPos);
             gridObject.place((int)actualNode.getXPosition(), yPos + 1, actualNode);
 
