@@ -126,15 +126,16 @@ public class Agent : IAgent
         this.objectMap = null;
         this.position = null;
 
-        this.actualHallway.destroy();
+        // start ends with no hallway in hand, and a pass that built a single room has no lastRoom.
+        if (this.actualHallway != null) this.actualHallway.destroy();
         this.actualHallway = null;
 
 
-        this.actualRoom.destroy();
+        if (this.actualRoom != null) this.actualRoom.destroy();
         this.actualRoom = null;
 
 
-        this.lastRoom.destroy();
+        if (this.lastRoom != null) this.lastRoom.destroy();
         this.lastRoom = null;
 
         this.keyIDsForUse = null;
@@ -156,10 +157,10 @@ public class Agent : IAgent
         this.direction = NoDirection.getInstance(rnd);
 
         // On the first pass actualRoom is null, so this returns at once and the next call places
-        // the first room.
+        // the first room; later passes have no hallway in hand to link a room placed here.
         moveExistingRoom();
 
-        createRoomIfPossible();
+        if (startRoom == null) createRoomIfPossible();
 
         // The first room created becomes the start room for all later passes.
         if (startRoom == null)

@@ -160,12 +160,12 @@ public class AgentP : IAgent {
     }
 
     /// <summary>
-    /// Restarts from the start room under a new id; bumping agentID means rooms built earlier no
-    /// longer match it in createConnectionToExistingRoom.
+    /// Restarts from the start room under a new id, the next one no agent has; rooms built earlier
+    /// no longer match it in createConnectionToExistingRoom.
     /// </summary>
     public override void returnOnStart() {
 
-        agentID++;
+        agentID = AGENT_NUMBER;
         AGENT_NUMBER++;
 
         position = startRoom.getLeftBottomOut();

@@ -45,7 +45,7 @@ public class BasicInteligence : IIntelligence {
     }
 
     public int getNumberOfPossibleHallwaysFromHallway() {
-        return possibleHallwaysFromRoom;
+        return possibleHallwaysFromHallway;
     }
 
     /// <summary>

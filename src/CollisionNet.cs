@@ -49,14 +49,14 @@ public class CollisionNet : ICollisionNet {
 
     /// <summary>
     /// Checks rings from outside inward, shrinking by 2 each time; the top row and right column are
-    /// read at offset size, one past the bottom and left ones.
+    /// the area's last ones, at offset size - 1.
     /// </summary>
     public override bool isAreaEmpty(Vector2Int bottomLeftPoint, int size)
     {
 
         for (int i = 0; i < size; i++)
         {
-            if (!isEmpty(bottomLeftPoint.getX()+i,bottomLeftPoint.getY()+size)) {
+            if (!isEmpty(bottomLeftPoint.getX()+i,bottomLeftPoint.getY()+size-1)) {
                 return false;
             }
         }
@@ -74,7 +74,7 @@ public class CollisionNet : ICollisionNet {
         }
 
         for (int i = 1; i < size - 1; i++) {
-            if (!isEmpty(bottomLeftPoint.getX()+size, bottomLeftPoint.getY() + i)) {
+            if (!isEmpty(bottomLeftPoint.getX()+size-1, bottomLeftPoint.getY() + i)) {
                 return false;
             }
         }

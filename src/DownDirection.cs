@@ -222,9 +222,8 @@ public class DownDirection : IDirection
 			//Add one column by left or right
 			if ((addRight && !first) || (addRight && !addLeft)) {
 				for (int i = 0; i < height; i++) {
-					// Checks tempX + 1, one column past the cell directly adjacent to the right
-					// edge.
-					if (!collisionNet.isEmpty(tempX + 1, itY + i)) {
+					// tempX is the column directly beside the right edge.
+					if (!collisionNet.isEmpty(tempX, itY + i)) {
 						addRight = false;
 						break;
 					}
@@ -260,7 +259,7 @@ public class DownDirection : IDirection
 		int lengthUp, lengthDown, a;
 		getLengthsByWWandHW(wallWidth, hallwayWidth, out lengthUp, out lengthDown, out a);
 		int leftSpace = agentPosition.getX () - roomPosition.getX ();
-		int rightSpace  = roomPosition.getX () + maxWidth - agentPosition.getX ();
+		int rightSpace  = roomPosition.getX () + maxWidth - 1 - agentPosition.getX ();
 		int newLeft = rnd.getRandomInt (lengthDown, leftSpace);
 		int newRight = rnd.getRandomInt (lengthUp, rightSpace);
 		int newHeight = rnd.getRandomInt (a, maxHeight);

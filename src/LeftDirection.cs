@@ -212,8 +212,7 @@ public class LeftDirection : IDirection {
 		bool isHorizontalAMP = true;
 		while ((toLeft || toUp || toDown) && (height < maxRoom && width < maxRoom)) {
 			int posDown = downRoomY;
-			// posUp is downRoomY + height, so the probe at posUp + 1 checks two rows above the top
-			// row, not the adjacent one.
+			// posUp is downRoomY + height, the row directly above the top row.
 			int posUp = downRoomY + height;
 			int posLeft = leftRoomX;
 			if (toLeft) {
@@ -231,7 +230,7 @@ public class LeftDirection : IDirection {
 			}
 			if (toUp && isHorizontalAMP || toUp && !toDown) {
 				for (int i = 0; i < width; i++) {
-					if (!collisionNet.isEmpty (leftRoomX + i, posUp + 1)) {
+					if (!collisionNet.isEmpty (leftRoomX + i, posUp)) {
 						toUp = false;
 						break;
 					}
@@ -271,7 +270,7 @@ public class LeftDirection : IDirection {
         IDirection.getLengthsByWWandHW(wallWidth, hallwayWidth, out up, out down, out steps);
 		// maxDown and maxUp limit the spread to the area found by isPossibleToCreateRoom.
 		int maxDown = agentPosition.getY() - roomPosition.getY();
-		int maxUp = roomPosition.getY() + maxHeight - agentPosition.getY();
+		int maxUp = roomPosition.getY() + maxHeight - 1 - agentPosition.getY();
 		int randomHeight = rnd.getRandomInt (up, maxUp);
 		int randomDown = rnd.getRandomInt (down, maxDown);
 		int randomWidth = rnd.getRandomInt (steps, maxWidth);

@@ -197,7 +197,7 @@ public class RightDirection : IDirection {
 			int rightX = roomPositionX + width;
 			if (wasRightRow) {
 				for (int i = 0; i < height; ++i) {
-					if ( !collisionNet.isEmpty ( rightX + 1, downY + i) ) {
+					if ( !collisionNet.isEmpty ( rightX, downY + i) ) {
 						wasRightRow = false;
 						break;
 					}
@@ -210,7 +210,7 @@ public class RightDirection : IDirection {
 			// blocked; the right flag alternates the two sides each pass.
 			if ( wasDownLine && right || wasDownLine && !wasUpLine ) {	//down
 				for (int j = 0; j < width; ++j ) {
-					if ( !collisionNet.isEmpty ( roomPositionX + j, upY + 1 ) ) {
+					if ( !collisionNet.isEmpty ( roomPositionX + j, upY ) ) {
 						wasDownLine = false;
 						break;
 					}
@@ -247,7 +247,7 @@ public class RightDirection : IDirection {
 		int un, wn, hn;
 		IDirection.getLengthsByWWandHW (wallWidth, hallwayWidth, out un, out wn, out hn);
 		int distUp = agentPosition.getY() - roomPosition.getY();
-		int distDown = roomPosition.getY() + maxHeight - agentPosition.getY();
+		int distDown = roomPosition.getY() + maxHeight - 1 - agentPosition.getY();
 		int height = rnd.getRandomInt (un, distDown);
 		int upHeight = rnd.getRandomInt (wn, distUp);
 		int width = rnd.getRandomInt (hn, maxWidth);

@@ -212,11 +212,12 @@ public class RoomContainer : IRoomDefinition, IRoomContainer {
 		if (roomObjects == null) {
 			roomObjects = new List<IRoomObject> ();
 		}
-		// Appends the keys to the stored list on every call, so each call adds the keys again.
+		// The keys go into a copy, so every call lists each key once.
+		List<IRoomObject> objects = new List<IRoomObject> (roomObjects);
 		for (Int32 i = 0; i < this.keys.Count; ++i) {
-			this.roomObjects.Add (this.keys[i]);
+			objects.Add (this.keys[i]);
 		}
-		return roomObjects;
+		return objects;
 	}
 	public IEmptySpaceDefinition getEmptySpace(System.Single wallWidth) {
 		return EmptySpaceDefinition.getInstance ( new Vector2 (position.getX () + wallWidth, position.getY () + wallWidth), width - 2 * wallWidth, height - 2 * wallWidth );

@@ -199,7 +199,7 @@ public class UpDirection : IDirection {
 			int tmpBottomY = bottomY;
 			if (addTop) {
 				for (int i = 0; i < width; i++) {
-					if (!collisionNet.isEmpty(tmpLeftX + i, topY + 1)) {
+					if (!collisionNet.isEmpty(tmpLeftX + i, topY)) {
 						addTop = false;
 						break;
 					}
@@ -212,7 +212,7 @@ public class UpDirection : IDirection {
 			// free side.
 			if (addRight && !overStep || (addRight && !addLeft)) {
 				for (int i = 0; i < height; i++) {
-					if (!collisionNet.isEmpty(rightX + 1, tmpBottomY + i)) {
+					if (!collisionNet.isEmpty(rightX, tmpBottomY + i)) {
 						addRight = false;
 						break;
 					}
@@ -250,7 +250,7 @@ public class UpDirection : IDirection {
 		int hlength;
 		getLengthsByWWandHW(wallWidth, hallwayWidth, out wlengthl, out wlengthr, out hlength);
 		int freeWidthLeft = agentPosition.getX() - roomPosition.getX();
-		int wr = roomPosition.getX() + maxWidth - agentPosition.getX();
+		int wr = roomPosition.getX() + maxWidth - 1 - agentPosition.getX();
 		int widthLeft = rnd.getRandomInt(wlengthr, freeWidthLeft);
 		int widthRight = rnd.getRandomInt(wlengthl, wr);
 		int height = rnd.getRandomInt(hlength, maxHeight);
@@ -413,7 +413,7 @@ public class UpDirection : IDirection {
 	}
 
 	public override bool isVertical() {
-		return false;
+		return true;
 	}
 
 	public static void clear() {
