@@ -25,7 +25,6 @@ public class RoomObjectDecoratorFactory : IRoomFactory {
 	public override GameObject createRoom (IRoomDefinition room) {
 		GameObject roomGO = roomFactory.createRoom (room);
 
-		// Read once: some definitions append their keys to the list on every call.
 		List<IRoomObject> roomObjects = room.getRoomObjects ();
 		IEmptySpaceDefinition space = room.getEmptySpace (wallWidth);
 		Vector3 size;
