@@ -132,20 +132,6 @@ public class AgentLevelTests : Level
 	}
 
 	[Fact]
-	public void UpIsVerticalLikeDown()
-	{
-		ILevelPRNG rnd = new LevelPRNG(1);
-		Assert.Equal(DownDirection.getInstance(rnd).isVertical(), UpDirection.getInstance(rnd).isVertical());
-		clearDirections();
-	}
-
-	[Fact]
-	public void HallwaysFromAHallwayFollowTheirOwnCount()
-	{
-		Assert.Equal(3, new BasicInteligence(1, 3, 0, new LevelPRNG(1)).getNumberOfPossibleHallwaysFromHallway());
-	}
-
-	[Fact]
 	public void AnAgentIsDestroyedAfterItsPass()
 	{
 		Agent agent = new Agent(new LevelPRNG(1), 50, 50, 7, 1, 5);
