@@ -20,8 +20,7 @@ public class LevelPRNG : ILevelPRNG {
 	}
 	public int getRandomInt(int max) {
 		// Inclusive of max: getRandomInt(3) yields 0 to 3.
-		int i = rnd.Next(max+1);
-		return i;
+		return rnd.Next(max+1);
 	}
 	
 	public int getRandomInt(int min, int max) {
