@@ -82,15 +82,15 @@ public class TorchHallwayDecorator : IHallwayFactory {
 		return clone;
 	}
 
-	private void placeTorchLeftRight (IWallDefinition lastHallway, GameObject parent,int rotation, float positionX) {
+	private void placeTorchLeftRight (IWallDefinition wall, GameObject parent,int rotation, float positionX) {
 
 		/// from start + endDistance (or after the door)
 		/// to the end of the wall position - endDistance (or before the door)
 		/// - on start position set the torch
 		/// - in the loop increase the position until end
 
-		float hallwayDefaultStartPosition = lastHallway.getDefaultStartPosition ().y;
-		float hallwayDefaultEndPosition = lastHallway.getDefaultEndPosition ().y;
+		float hallwayDefaultStartPosition = wall.getDefaultStartPosition ().y;
+		float hallwayDefaultEndPosition = wall.getDefaultEndPosition ().y;
 
 
 		// The hallway may run in either direction; sorting the two ends keeps start below end for
@@ -106,17 +106,17 @@ public class TorchHallwayDecorator : IHallwayFactory {
 		/// the part of the wall outside the start and the end of the hallway is a door
 
 		//default start position is the default
-		float torchPositionStart = lastHallway.getPosition().y + endDistance;
+		float torchPositionStart = wall.getPosition().y + endDistance;
 		//default last position is the default
-		float torchPositionEnd = lastHallway.getPosition().y - endDistance + lastHallway.getHeight();
+		float torchPositionEnd = wall.getPosition().y - endDistance + wall.getHeight();
 
 		// A wall reaching past the hallway end is treated as having an opening there, so torches
 		// begin one hallway width plus endDistance beyond it.
-		if(lastHallway.getPosition().y < hallwayDefaultStartPosition) {
+		if(wall.getPosition().y < hallwayDefaultStartPosition) {
 			// the door is at the start of the wall
 			torchPositionStart = hallwayDefaultStartPosition + endDistance + hallwayWidth;
 		}
-		if(lastHallway.getPosition().y + lastHallway.getHeight() > hallwayDefaultEndPosition) {
+		if(wall.getPosition().y + wall.getHeight() > hallwayDefaultEndPosition) {
 			torchPositionEnd = hallwayDefaultEndPosition - endDistance;
 		}
 
@@ -139,9 +139,9 @@ public class TorchHallwayDecorator : IHallwayFactory {
 
 	}
 
-	private void placeTorchUpDown (IWallDefinition lastHallway, GameObject parent,int rotation, float positionY) {
-		float hallwayDefaultStartPosition = lastHallway.getDefaultStartPosition ().x;
-		float hallwayDefaultEndPosition = lastHallway.getDefaultEndPosition ().x;
+	private void placeTorchUpDown (IWallDefinition wall, GameObject parent,int rotation, float positionY) {
+		float hallwayDefaultStartPosition = wall.getDefaultStartPosition ().x;
+		float hallwayDefaultEndPosition = wall.getDefaultEndPosition ().x;
 
 
 		//set the default positions of left and right
@@ -156,15 +156,15 @@ public class TorchHallwayDecorator : IHallwayFactory {
 		/// the part of the wall outside the start and the end of the hallway is a door
 
 		//default start position is the default
-		float torchPositionStart = lastHallway.getPosition().x + endDistance;
+		float torchPositionStart = wall.getPosition().x + endDistance;
 		//default last position is the default
-		float torchPositionEnd = lastHallway.getPosition().x - endDistance + lastHallway.getWidth();
+		float torchPositionEnd = wall.getPosition().x - endDistance + wall.getWidth();
 
-		if(lastHallway.getPosition().x < hallwayDefaultStartPosition) {
+		if(wall.getPosition().x < hallwayDefaultStartPosition) {
 			// the door is at the start of the wall
 			torchPositionStart = hallwayDefaultStartPosition + endDistance + hallwayWidth;
 		}
-		if(lastHallway.getPosition().x + lastHallway.getWidth() > hallwayDefaultEndPosition) {
+		if(wall.getPosition().x + wall.getWidth() > hallwayDefaultEndPosition) {
 			torchPositionEnd = hallwayDefaultEndPosition - endDistance;
 		}
 
