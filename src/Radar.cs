@@ -144,13 +144,13 @@ public class Radar : MonoBehaviour
 						}
 						float radians = Mathf.Atan2 (Player.transform.position.z - tagLists [i].transform.position.z, Player.transform.position.x - tagLists [i].transform.position.x); 
 						
-						float x1 = Mathf.Sin (radians - Mathf.PI / 2) * (Size / 2) + radarPos.x + Size / 2; 
+						float rimX = Mathf.Sin (radians - Mathf.PI / 2) * (Size / 2) + radarPos.x + Size / 2; 
 						
 						
 						
-						float y1 = Mathf.Cos (radians - Mathf.PI / 2) * (Size / 2) + radarPos.y + Size / 2; 
+						float rimY = Mathf.Cos (radians - Mathf.PI / 2) * (Size / 2) + radarPos.y + Size / 2; 
 						
-						GUI.DrawTexture (new Rect (x1 - navtexture.width / scaleToDraw / 2, y1 - navtexture.height / scaleToDraw / 2, navtexture.width / scaleToDraw, navtexture.height / scaleToDraw), navtexture);
+						GUI.DrawTexture (new Rect (rimX - navtexture.width / scaleToDraw / 2, rimY - navtexture.height / scaleToDraw / 2, navtexture.width / scaleToDraw, navtexture.height / scaleToDraw), navtexture);
 						
 						
 					}
