@@ -24,7 +24,7 @@ public class PortalLogic : MonoBehaviour {
 			int afSeed = ActualGameInformation.getGameSeed();
 			int afMehtod = ActualGameInformation.getMethod();
 			int gold = ActualGameInformation.PLAYER.getGold();
-			int time2 = ActualGameInformation.getPlayerFinishTime();
+			int finishTime = ActualGameInformation.getPlayerFinishTime();
 			int difficulty = ActualGameInformation.getDifficulty();
 			int numberOfGolds = ActualGameInformation.PLAYER.getTotalNumberOfGolds();
 
@@ -33,7 +33,7 @@ public class PortalLogic : MonoBehaviour {
 				afSeed,
 				afMehtod,
 				gold,
-				time2,
+				finishTime,
 				difficulty,
 				numberOfGolds,
 				easy,
