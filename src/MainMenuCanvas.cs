@@ -8,9 +8,9 @@ public class MainMenuCanvas : MonoBehaviour {
 	public Button exitButton;
 	public Button settings;
 	/// <summary>
-	/// Build indices for LoadLevel; PLAY_SCENE equals the main menu index.
+	/// Build indices for LoadLevel.
 	/// </summary>
-	private static int PLAY_SCENE=0;
+	private static int MAIN_MENU_SCENE=0;
 	private static int DIFFICULTY_SCENE = 1;
 	private static int PLAY_FIRST_METHOD = 0;
 	private static int PLAY_SECOND_METHOD = 1;
@@ -21,8 +21,8 @@ public class MainMenuCanvas : MonoBehaviour {
 	void Start () {
 		// One method is drawn per menu visit, 0 to 2 inclusive, and reused for every Play click.
 		System.Random rand = new System.Random();
-		int randomLevel = rand.Next(0,3);
-		play.onClick.AddListener (() => playOptionListenner(randomLevel));
+		int randomMethod = rand.Next(0,3);
+		play.onClick.AddListener (() => playOptionListenner(randomMethod));
 		settingsButton.onClick.AddListener(() => loadNewLevel(SETTING_SCENE));
 		exitButton.onClick.AddListener (() => Application.Quit());
 		settings.onClick.AddListener (() => loadNewLevel(SETTING_SCENE));
@@ -30,8 +30,8 @@ public class MainMenuCanvas : MonoBehaviour {
 		
 	}
 	
-	private void playOptionListenner (int startingLevel) {
-		ActualGameInformation.setMethod (startingLevel);
+	private void playOptionListenner (int method) {
+		ActualGameInformation.setMethod (method);
 		loadNewLevel (DIFFICULTY_SCENE);		
 	}
 	
