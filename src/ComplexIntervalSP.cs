@@ -86,9 +86,9 @@ public class ComplexIntervalSP :  IIntervalSP
     /// </summary>
     public float getRandomPoint(ILevelPRNG rnd)
     {
-        int interval = rnd.getRandomInt(this.intervals.Count - 1);
+        int index = rnd.getRandomInt(this.intervals.Count - 1);
 
-        return this.intervals[interval].getRandomPoint(rnd);
+        return this.intervals[index].getRandomPoint(rnd);
     }
 
     /// <summary>
@@ -110,26 +110,26 @@ public class ComplexIntervalSP :  IIntervalSP
     {
         DebugInfo.error("intersect complexIntervalSP: " + print() + ", interval: " + interval.print());
         float s = 0, e = 0;
-        List<IntervalSP> tmpInterval = new List<IntervalSP>();
+        List<IntervalSP> intersections = new List<IntervalSP>();
 
         for (int i = 0; i < this.intervals.Count; i++)
         {
             if (this.intervals[i].basicIntersect(interval, out s, out e) > 0)
             {
                 DebugInfo.normal("s: " + s + " , e: " + e);
-                tmpInterval.Add(new IntervalSP(s, e));
+                intersections.Add(new IntervalSP(s, e));
             }
         }
 
-        if (tmpInterval.Count > 0)
+        if (intersections.Count > 0)
         {
-            if (tmpInterval.Count > 1)
+            if (intersections.Count > 1)
             {
-                resultInterval = new ComplexIntervalSP(tmpInterval);
+                resultInterval = new ComplexIntervalSP(intersections);
                 return true;
             }
 
-            resultInterval = tmpInterval[0];
+            resultInterval = intersections[0];
             return true;
         }
 
@@ -144,7 +144,7 @@ public class ComplexIntervalSP :  IIntervalSP
     public bool intersect(ComplexIntervalSP interval, out IIntervalSP resultInterval)
     {
         float s, e;
-        List<IntervalSP> tmpInterval = new List<IntervalSP>();
+        List<IntervalSP> intersections = new List<IntervalSP>();
         List<IntervalSP> thisList = this.intervals;
         List<IntervalSP> intList = interval.intervals;
 
@@ -154,7 +154,7 @@ public class ComplexIntervalSP :  IIntervalSP
 
             if (thisList[thisI].basicIntersect(intList[intI], out s, out e) > 0)
             {
-                tmpInterval.Add(new IntervalSP(s, e));
+                intersections.Add(new IntervalSP(s, e));
             }
 
             if (thisList[thisI].getEnd() > intList[intI].getEnd())
@@ -167,9 +167,9 @@ public class ComplexIntervalSP :  IIntervalSP
             }
         }
 
-        if (tmpInterval.Count > 0)
+        if (intersections.Count > 0)
         {
-            resultInterval = new ComplexIntervalSP(tmpInterval);
+            resultInterval = new ComplexIntervalSP(intersections);
             return true;
         }
 
@@ -321,13 +321,13 @@ public class ComplexIntervalSP :  IIntervalSP
     public IIntervalSP removeInterval(float sForRemove, float eForRemove)
     {
         List<IntervalSP> newList = new List<IntervalSP>();
-        float help;
+        float lengthOfIntersection;
         for (int i = 0; i < this.intervals.Count; i++)
         {
-            help = this.intervals[i].basicIntersect(sForRemove, eForRemove);
-            if (help > 0)
+            lengthOfIntersection = this.intervals[i].basicIntersect(sForRemove, eForRemove);
+            if (lengthOfIntersection > 0)
             {
-                List<IntervalSP> list = this.intervals[i].removeInterval(sForRemove, eForRemove, help);
+                List<IntervalSP> list = this.intervals[i].removeInterval(sForRemove, eForRemove, lengthOfIntersection);
                 newList.AddRange(list);
             }
             else
