@@ -126,10 +126,10 @@ public class ConnectRoomStrategy : IConnectRoomsStrategy
                         float intersectionStart, intersectionEnd;
                         // A positive result is the overlap length; zero or less means the
                         // intervals do not overlap and only a Z-hallway can join them.
-                        float saaa = leftInterval.basicIntersect(theNearestInterval, out intersectionStart, out intersectionEnd);
+                        float intersectionLength = leftInterval.basicIntersect(theNearestInterval, out intersectionStart, out intersectionEnd);
                         IIntervalSP intersectionInterval;
                         IIntervalSP originalIntersectionInterval;
-                        if (saaa > 0)
+                        if (intersectionLength > 0)
                         {
                             intersectionInterval = new IntervalSP(intersectionStart, intersectionEnd);
                             // Kept separately because the straight-hallway attempt shrinks
@@ -430,10 +430,10 @@ public class ConnectRoomStrategy : IConnectRoomsStrategy
                 break;
             }
 
-            var leftTemp = leftIntervalObject.getFullInterval(wallWidth, hallwayWidth, verticallyDivided);
-            var rightTemp = rightIntervalObject.getFullInterval(wallWidth, hallwayWidth, verticallyDivided);
+            var leftFullInterval = leftIntervalObject.getFullInterval(wallWidth, hallwayWidth, verticallyDivided);
+            var rightFullInterval = rightIntervalObject.getFullInterval(wallWidth, hallwayWidth, verticallyDivided);
             float intersectionStart, intersectionEnd;
-            leftTemp.basicIntersect(rightTemp, out intersectionStart, out intersectionEnd);
+            leftFullInterval.basicIntersect(rightFullInterval, out intersectionStart, out intersectionEnd);
             // Removes the full span of this room pair so the same pair is not tried again; this is
             // what makes the loop terminate.
             intersectionInterval = intersectionInterval.removeInterval(intersectionStart, intersectionEnd);
