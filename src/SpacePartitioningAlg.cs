@@ -149,15 +149,15 @@ public class SpacePartitioningAlg : IPCGAlgorithm {
 	/// TouchDetection components, the first turning the player and the second the main camera.
 	/// </summary>
 	public void setTouchDetection() {
-		TouchDetection touchQ = GameObject.Find("joyMove").GetComponent<TouchDetection>();
-		TouchDetection[] touchWE = GameObject.Find("joyRotate").GetComponents<TouchDetection>();
+		TouchDetection movementTouchDetection = GameObject.Find("joyMove").GetComponent<TouchDetection>();
+		TouchDetection[] rotationTouchDetection = GameObject.Find("joyRotate").GetComponents<TouchDetection>();
 		GameObject player = GameObject.Find("Player");
-		touchQ.characterController = player.GetComponent<CharacterController>();
-		touchQ.player = player.GetComponent<Transform>();
-		foreach (TouchDetection touch in touchWE) {
+		movementTouchDetection.characterController = player.GetComponent<CharacterController>();
+		movementTouchDetection.player = player.GetComponent<Transform>();
+		foreach (TouchDetection touch in rotationTouchDetection) {
 			touch.characterController = player.GetComponent<CharacterController>();
 		}
-		touchWE[0].player = player.transform;
-		touchWE[1].player = Camera.main.transform;
+		rotationTouchDetection[0].player = player.transform;
+		rotationTouchDetection[1].player = Camera.main.transform;
 	}
 }
