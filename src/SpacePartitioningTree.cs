@@ -46,8 +46,8 @@ public class SpacePartitioningTree : ISpacePartitioningTree {
 		if (DebugInfo.isDebug()) {
 			string result = string.Empty;
 			while (layers.Count > 0) {
-				List<ISpacePartitioningNode> x = layers.Pop();
-				result += x.Count + " \n";
+				List<ISpacePartitioningNode> layer = layers.Pop();
+				result += layer.Count + " \n";
 			}
 			DebugInfo.normal(result);
 		}
