@@ -534,35 +534,35 @@ public class StraightHallwayContainerSP : IHallwayDefinition, IHallwayContainerS
     {
         List<IDoorDefinition> result = new List<IDoorDefinition>();
         Vector2 position;
-        int l = startLock;
+        int keyID = startLock;
         if(vertical)
         {
-            if (l > 0)
+            if (keyID > 0)
             {
                 // The door sits one wall thickness beyond the end point and is shifted half a
                 // width so it spans the corridor. Vertical runs rotate it by -90.
                 position = new Vector2(startPoint.x - wallWidth, startPoint.y - hallwayWidth / 2);
-                result.Add(new DoorDefiniton(position, hallwayWidth, -90, l));
+                result.Add(new DoorDefiniton(position, hallwayWidth, -90, keyID));
             }
-            l = endLock;
+            keyID = endLock;
             if (endLock > 0)
             {
                 position = new Vector2(endPoint.x + wallWidth, endPoint.y - hallwayWidth / 2);
-                result.Add(new DoorDefiniton(position, hallwayWidth, -90, l));
+                result.Add(new DoorDefiniton(position, hallwayWidth, -90, keyID));
             }
         }
         else
         {
-            if (l > 0)
+            if (keyID > 0)
             {
                 position = new Vector2(startPoint.x - hallwayWidth / 2, startPoint.y - wallWidth);
-                result.Add(new DoorDefiniton(position, hallwayWidth, 0, l));
+                result.Add(new DoorDefiniton(position, hallwayWidth, 0, keyID));
             }
-            l = endLock;
+            keyID = endLock;
             if (endLock > 0)
             {
                 position = new Vector2(endPoint.x - hallwayWidth / 2, endPoint.y + wallWidth);
-                result.Add(new DoorDefiniton(position, hallwayWidth, 0, l));
+                result.Add(new DoorDefiniton(position, hallwayWidth, 0, keyID));
             }
         }
         return result;
@@ -576,10 +576,10 @@ public class StraightHallwayContainerSP : IHallwayDefinition, IHallwayContainerS
         }
         List<IDoorDefinition> result = new List<IDoorDefinition>();
         Vector2 position;
-        int l = startLock;    
+        int keyID = startLock;    
         if (vertical)
         {
-            if (l == -1)
+            if (keyID == -1)
             {
                 position = new Vector2(startPoint.x - wallWidth, startPoint.y - hallwayWidth / 2);
                 result.Add(new DoorDefiniton(position, hallwayWidth, -90));
@@ -587,8 +587,8 @@ public class StraightHallwayContainerSP : IHallwayDefinition, IHallwayContainerS
                 // this, addLock on the end is not seen by getUnlockDoors.
                 startLock = -2;
             }
-            l = endLock;
-            if (l == -1)
+            keyID = endLock;
+            if (keyID == -1)
             {
                 position = new Vector2(endPoint.x + wallWidth, endPoint.y - hallwayWidth / 2);
                 result.Add(new DoorDefiniton(position, hallwayWidth, -90));
@@ -597,14 +597,14 @@ public class StraightHallwayContainerSP : IHallwayDefinition, IHallwayContainerS
         }
         else
         {
-            if (l == -1)
+            if (keyID == -1)
             {
                 position = new Vector2(startPoint.x - hallwayWidth / 2, startPoint.y - wallWidth);
                 result.Add(new DoorDefiniton(position, hallwayWidth, 0));
                 startLock = -2;
             }
-            l = endLock;
-            if (l == -1)
+            keyID = endLock;
+            if (keyID == -1)
             {
                 position = new Vector2(endPoint.x - hallwayWidth / 2, endPoint.y + wallWidth);
                 result.Add(new DoorDefiniton(position, hallwayWidth, 0));
