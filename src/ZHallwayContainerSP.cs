@@ -102,15 +102,15 @@ public class ZHallwayContainerSP : IHallwayDefinition, IHallwayContainerSP, IInt
     /// </summary>
     public IIntervalSP getWallIntervals(float wallWidth, float hallwayWidth, bool vertical, bool leftSide) {
         if (intersectionHallways == null || intersectionHallways.Count <= 0) {
-            List<IntervalSP> tmpList = new List<IntervalSP>(2);
+            List<IntervalSP> legIntervals = new List<IntervalSP>(2);
             if (vertical) {
-                tmpList.Add(new IntervalSP(sHallways[0].getStartPoint().y, sHallways[0].getEndPoint().y));
-                tmpList.Add(new IntervalSP(sHallways[2].getStartPoint().y, sHallways[2].getEndPoint().y));
+                legIntervals.Add(new IntervalSP(sHallways[0].getStartPoint().y, sHallways[0].getEndPoint().y));
+                legIntervals.Add(new IntervalSP(sHallways[2].getStartPoint().y, sHallways[2].getEndPoint().y));
             } else {
-                tmpList.Add(new IntervalSP(sHallways[0].getStartPoint().x, sHallways[0].getEndPoint().x));
-                tmpList.Add(new IntervalSP(sHallways[2].getStartPoint().x, sHallways[2].getEndPoint().x));
+                legIntervals.Add(new IntervalSP(sHallways[0].getStartPoint().x, sHallways[0].getEndPoint().x));
+                legIntervals.Add(new IntervalSP(sHallways[2].getStartPoint().x, sHallways[2].getEndPoint().x));
             }
-            ComplexIntervalSP result = new ComplexIntervalSP(tmpList);
+            ComplexIntervalSP result = new ComplexIntervalSP(legIntervals);
             return result;
         }
         
@@ -165,15 +165,15 @@ public class ZHallwayContainerSP : IHallwayDefinition, IHallwayContainerSP, IInt
     public IIntervalSP getIntervalWithoutErrorsBySide(float wallWidth, float hallwayWidth, bool vertical, bool leftSide) {
         DebugInfo.error("getIntervalWithoutErrorsBySide: " + print());
         if (intersectionHallways == null || intersectionHallways.Count <= 0) {
-            List<IntervalSP> tmpList = new List<IntervalSP>(2);
+            List<IntervalSP> legIntervals = new List<IntervalSP>(2);
             if (vertical) {
-                tmpList.Add(new IntervalSP(sHallways[0].getStartPoint().y + (wallWidth + hallwayWidth / 2), sHallways[0].getEndPoint().y - 2 * (wallWidth + hallwayWidth / 2), true));
-                tmpList.Add(new IntervalSP(sHallways[2].getStartPoint().y + 2 * (wallWidth + hallwayWidth / 2), sHallways[2].getEndPoint().y - (wallWidth + hallwayWidth / 2), true));
+                legIntervals.Add(new IntervalSP(sHallways[0].getStartPoint().y + (wallWidth + hallwayWidth / 2), sHallways[0].getEndPoint().y - 2 * (wallWidth + hallwayWidth / 2), true));
+                legIntervals.Add(new IntervalSP(sHallways[2].getStartPoint().y + 2 * (wallWidth + hallwayWidth / 2), sHallways[2].getEndPoint().y - (wallWidth + hallwayWidth / 2), true));
             } else {
-                tmpList.Add(new IntervalSP(sHallways[0].getStartPoint().x + (wallWidth + hallwayWidth / 2), sHallways[0].getEndPoint().x - 2 * (wallWidth + hallwayWidth / 2), true));
-                tmpList.Add(new IntervalSP(sHallways[2].getStartPoint().x + 2 * (wallWidth + hallwayWidth / 2), sHallways[2].getEndPoint().x - (wallWidth + hallwayWidth / 2), true));
+                legIntervals.Add(new IntervalSP(sHallways[0].getStartPoint().x + (wallWidth + hallwayWidth / 2), sHallways[0].getEndPoint().x - 2 * (wallWidth + hallwayWidth / 2), true));
+                legIntervals.Add(new IntervalSP(sHallways[2].getStartPoint().x + 2 * (wallWidth + hallwayWidth / 2), sHallways[2].getEndPoint().x - (wallWidth + hallwayWidth / 2), true));
             }
-            ComplexIntervalSP result = new ComplexIntervalSP(tmpList);
+            ComplexIntervalSP result = new ComplexIntervalSP(legIntervals);
             return result;
         }
 
@@ -574,16 +574,16 @@ public class ZHallwayContainerSP : IHallwayDefinition, IHallwayContainerSP, IInt
     private List<IWallDefinition> getWallsByCollisionPoints(int indexOfHallway) {
         List<IWallDefinition> result = new List<IWallDefinition>();
 
-        Vector2 tmpStart = sHallways[indexOfHallway].getStartPoint();
-        Vector2 tmpEnd = sHallways[indexOfHallway].getEndPoint();
+        Vector2 start = sHallways[indexOfHallway].getStartPoint();
+        Vector2 end = sHallways[indexOfHallway].getEndPoint();
 
         if (sHallways[indexOfHallway].isVerticallyDivided()) {
-            result.Add(new WallDefiniton(new Vector2(tmpStart.x, tmpStart.y + hallwayWidth / 2), tmpEnd.x - tmpStart.x, wallWidth, new IWallDefinition.Side[] { IWallDefinition.Side.Down }, sHallways[indexOfHallway]));
-            result.Add(new WallDefiniton(new Vector2(tmpStart.x, tmpStart.y - (hallwayWidth / 2 + wallWidth)), tmpEnd.x - tmpStart.x, wallWidth, new IWallDefinition.Side[] { IWallDefinition.Side.Up }, sHallways[indexOfHallway]));
+            result.Add(new WallDefiniton(new Vector2(start.x, start.y + hallwayWidth / 2), end.x - start.x, wallWidth, new IWallDefinition.Side[] { IWallDefinition.Side.Down }, sHallways[indexOfHallway]));
+            result.Add(new WallDefiniton(new Vector2(start.x, start.y - (hallwayWidth / 2 + wallWidth)), end.x - start.x, wallWidth, new IWallDefinition.Side[] { IWallDefinition.Side.Up }, sHallways[indexOfHallway]));
 
         } else {
-            result.Add(new WallDefiniton(new Vector2(tmpStart.x - (wallWidth + hallwayWidth / 2), tmpStart.y), wallWidth, tmpEnd.y - tmpStart.y, new IWallDefinition.Side[] { IWallDefinition.Side.Right }, sHallways[indexOfHallway]));
-            result.Add(new WallDefiniton(new Vector2(tmpStart.x + hallwayWidth / 2, tmpStart.y), wallWidth, tmpEnd.y - tmpStart.y, new IWallDefinition.Side[1], sHallways[indexOfHallway]));
+            result.Add(new WallDefiniton(new Vector2(start.x - (wallWidth + hallwayWidth / 2), start.y), wallWidth, end.y - start.y, new IWallDefinition.Side[] { IWallDefinition.Side.Right }, sHallways[indexOfHallway]));
+            result.Add(new WallDefiniton(new Vector2(start.x + hallwayWidth / 2, start.y), wallWidth, end.y - start.y, new IWallDefinition.Side[1], sHallways[indexOfHallway]));
         }
         return result;
     }
@@ -621,31 +621,31 @@ public class ZHallwayContainerSP : IHallwayDefinition, IHallwayContainerSP, IInt
         
 
 
-        int tmpPrefabIndex;
+        int keyID;
         Vector2 position;
 
-        tmpPrefabIndex = startLock;
+        keyID = startLock;
         if (vertical) {
-            if (tmpPrefabIndex > 0) {
+            if (keyID > 0) {
                 // The position is moved back by hallwayWidth / 2 so the door, which is
                 // hallwayWidth long, is centred on the corridor line.
                 position = new Vector2(sHallways[0].getStartPoint().x, sHallways[0].getStartPoint().y - hallwayWidth / 2);
-                result.Add(new DoorDefiniton(position, hallwayWidth, -90, tmpPrefabIndex));
+                result.Add(new DoorDefiniton(position, hallwayWidth, -90, keyID));
             }
-            tmpPrefabIndex = endLock;
-            if (tmpPrefabIndex > 0) {
+            keyID = endLock;
+            if (keyID > 0) {
                 position = new Vector2(sHallways[sHallways.Count - 1].getEndPoint().x, sHallways[sHallways.Count - 1].getEndPoint().y - hallwayWidth / 2);
-                result.Add(new DoorDefiniton(position, hallwayWidth, -90, tmpPrefabIndex));
+                result.Add(new DoorDefiniton(position, hallwayWidth, -90, keyID));
             }
         } else {
-            if (tmpPrefabIndex > 0) {
+            if (keyID > 0) {
                 position = new Vector2(sHallways[0].getStartPoint().x - hallwayWidth / 2, sHallways[0].getStartPoint().y);
-                result.Add(new DoorDefiniton(position, hallwayWidth, 0, tmpPrefabIndex));
+                result.Add(new DoorDefiniton(position, hallwayWidth, 0, keyID));
             }
-            tmpPrefabIndex = endLock;
-            if (tmpPrefabIndex > 0) {
+            keyID = endLock;
+            if (keyID > 0) {
                 position = new Vector2(sHallways[sHallways.Count - 1].getEndPoint().x - hallwayWidth / 2, sHallways[sHallways.Count - 1].getEndPoint().y);
-                result.Add(new DoorDefiniton(position, hallwayWidth, 0, tmpPrefabIndex));
+                result.Add(new DoorDefiniton(position, hallwayWidth, 0, keyID));
             }
         }
         return result;
@@ -667,32 +667,32 @@ public class ZHallwayContainerSP : IHallwayDefinition, IHallwayContainerSP, IInt
 
 
 
-        int tmpPrefabIndex;
+        int keyID;
         Vector2 position;
 
-        tmpPrefabIndex = startLock;
+        keyID = startLock;
         if (vertical) {
-            if (tmpPrefabIndex == -1) {
+            if (keyID == -1) {
                 position = new Vector2(sHallways[0].getStartPoint().x, sHallways[0].getStartPoint().y - hallwayWidth / 2);
-                result.Add(new DoorDefiniton(position, hallwayWidth, -90, tmpPrefabIndex));
+                result.Add(new DoorDefiniton(position, hallwayWidth, -90, keyID));
                 startLock = -2;
             }
-            tmpPrefabIndex = endLock;
-            if (tmpPrefabIndex == -1) {
+            keyID = endLock;
+            if (keyID == -1) {
                 position = new Vector2(sHallways[sHallways.Count - 1].getEndPoint().x, sHallways[sHallways.Count - 1].getEndPoint().y - hallwayWidth / 2);
-                result.Add(new DoorDefiniton(position, hallwayWidth, -90, tmpPrefabIndex));
+                result.Add(new DoorDefiniton(position, hallwayWidth, -90, keyID));
                 endLock = -2;
             }
         } else {
-            if (tmpPrefabIndex == -1) {
+            if (keyID == -1) {
                 position = new Vector2(sHallways[0].getStartPoint().x - hallwayWidth / 2, sHallways[0].getStartPoint().y);
-                result.Add(new DoorDefiniton(position, hallwayWidth, 0, tmpPrefabIndex));
+                result.Add(new DoorDefiniton(position, hallwayWidth, 0, keyID));
                 startLock = -2;
             }
-            tmpPrefabIndex = endLock;
-            if (tmpPrefabIndex == -1) {
+            keyID = endLock;
+            if (keyID == -1) {
                 position = new Vector2(sHallways[sHallways.Count - 1].getEndPoint().x - hallwayWidth / 2, sHallways[sHallways.Count - 1].getEndPoint().y);
-                result.Add(new DoorDefiniton(position, hallwayWidth, 0, tmpPrefabIndex));
+                result.Add(new DoorDefiniton(position, hallwayWidth, 0, keyID));
                 endLock = -2;
             }
         }
