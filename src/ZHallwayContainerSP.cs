@@ -19,14 +19,13 @@ public class ZHallwayContainerSP : IHallwayDefinition, IHallwayContainerSP, IInt
     private float hallwayWidth;
 
     /// <summary>
-    /// left and right are cast to IIntervalObject and stored as the two connected objects. Both
-    /// casts must succeed or construction throws.
+    /// left and right are stored as the two connected objects.
     /// </summary>
     public ZHallwayContainerSP(Vector2 startPoint, Vector2 endPoint, bool vertical, ISpacePartitioningNode left, ISpacePartitioningNode right, float wallWidth, float hallwayWidth) {
         this.vertical = vertical;
         connectedObjects = new List<IIntervalObject>(2);
-        connectedObjects.Add((IIntervalObject)left);
-        connectedObjects.Add((IIntervalObject)right);
+        connectedObjects.Add(left);
+        connectedObjects.Add(right);
         this.hallwayWidth = hallwayWidth;
         this.wallWidth = wallWidth;
         setUpSHallways(startPoint, endPoint);
