@@ -115,21 +115,21 @@ public class HallwayFactorySP : IHallwayFactorySP
             float x1 = left.getPosition().x + left.getWidth();
             float x2 = right.getPosition().x;
 
-            float top1 = left.getPosition().y;
-            float top2 = left.getPosition().y + left.getHeight();
-            float bot1 = right.getPosition().y;
-            float bot2 = right.getPosition().y + right.getHeight();
+            float leftBot = left.getPosition().y;
+            float leftTop = left.getPosition().y + left.getHeight();
+            float rightBot = right.getPosition().y;
+            float rightTop = right.getPosition().y + right.getHeight();
             // Starts near the far end of the taller left room and ends inside the right room,
             // offset by wallHalf at both ends.
-            if (top2 > bot2)
+            if (leftTop > rightTop)
             {
-                posStart = top1 + wallHalf;
-                posEnd = bot2 - wallHalf;
+                posStart = leftBot + wallHalf;
+                posEnd = rightTop - wallHalf;
             }
             else
             {
-                posStart = top2 - wallHalf;
-                posEnd = bot1 + wallHalf;
+                posStart = leftTop - wallHalf;
+                posEnd = rightBot + wallHalf;
             }
             newHallway = new ZHallwayContainerSP(new Vector2(x1, posStart), new Vector2(x2, posEnd)
                 , vertical, left, right, wallWidth, hallwayWidth);
@@ -182,11 +182,11 @@ public class HallwayFactorySP : IHallwayFactorySP
         list.Add(leftIntervalObject);
         list.Add(rightIntervalObject);
 
-        Vector2 vec1 = leftIntervalObject.getConnectionPointLeftSideAndConnect(verticallyDivided, connectionPoint
+        Vector2 startPoint = leftIntervalObject.getConnectionPointLeftSideAndConnect(verticallyDivided, connectionPoint
             , newStraightHallway);
-        Vector2 vec2 = rightIntervalObject.getConnectionPointRightSideAndConnect(verticallyDivided, connectionPoint
+        Vector2 endPoint = rightIntervalObject.getConnectionPointRightSideAndConnect(verticallyDivided, connectionPoint
           , newStraightHallway);
-        newStraightHallway.init(vec1, vec2, verticallyDivided, list, wallWidth, hallwayWidth);
+        newStraightHallway.init(startPoint, endPoint, verticallyDivided, list, wallWidth, hallwayWidth);
 
         return newStraightHallway;
     }
