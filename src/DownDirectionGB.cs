@@ -407,26 +407,26 @@ public class DownDirectionGB : IDirectionGB {
 		int startX = (int)startNode.getXPosition();
 		int endY = (int)endNode.getYPosition();
 		int length = startY - endY;
-		// Despite the name x, this is a y value; it walks down from one row under startNode to one
+		// It walks down from one row under startNode to one
 		// row above endNode. For start y 5 and end y 2 it places empties at y 4 and 3.
-		int x = startY - 1;
+		int y = startY - 1;
 		IActivityVertex newEmpty;
 		IActivityVertex lastNode = startNode;
 		IhallwayGB hallway;
 		IActivityFactory fc = ActivityFactory.getInstance();
-		while (x > endY) {
+		while (y > endY) {
 			newEmpty = fc.createEmptyHallway();
 			hallway = new StraightHallwayGB(lastNode, newEmpty);
 			lastNode.setDownHallway(hallway);
 			newEmpty.setUpHallway(hallway);
 			//place node
-			Vector2Int newPos = new Vector2Int(startX, x);
-			if (!grid.isEmpty(startX, x)) {
+			Vector2Int newPos = new Vector2Int(startX, y);
+			if (!grid.isEmpty(startX, y)) {
 				IDirectionGB.createSpace(newEmpty, this, newPos, ref grid, false);
 			}
 			//finally place
-			grid.place(startX, x, newEmpty);
-			x--;
+			grid.place(startX, y, newEmpty);
+			y--;
 			lastNode = newEmpty;
 		}
 		// The last node in the chain, startNode itself when the nodes are adjacent, is joined to

@@ -194,18 +194,18 @@ public class LeftDirectionGB : IDirectionGB
     /// </summary>
     public override void getLengths(Vector2Int newPosition, out int shiftLengthDir, out int shiftLengthOppositeDir, ref IGrid2D gridObject)
     {
-        int test1 = newPosition.getX();
-        int test2 = newPosition.getY();
+        int posX = newPosition.getX();
+        int posY = newPosition.getY();
         shiftLengthDir = 0;
         shiftLengthOppositeDir = 0;
-        while (!gridObject.isEmpty(test1, test2))
+        while (!gridObject.isEmpty(posX, posY))
         {
-            shiftLengthDir += 1; test1--;
+            shiftLengthDir += 1; posX--;
         }
-        test1 = newPosition.getX();
-        while (!gridObject.isEmpty(test1, test2))
+        posX = newPosition.getX();
+        while (!gridObject.isEmpty(posX, posY))
         {
-            shiftLengthOppositeDir += 1; test1++;
+            shiftLengthOppositeDir += 1; posX++;
         }
     }
 
@@ -310,34 +310,33 @@ public class LeftDirectionGB : IDirectionGB
 
     /// <summary>
     /// The join point goes one column left of the leftmost incoming predecessor, on the right
-    /// predecessor's row, or beside an up or down one when it has none. The name minNodeY holds an
-    /// X coordinate.
+    /// predecessor's row, or beside an up or down one when it has none.
     /// </summary>
     public override void placeFinalJoinPoint(IActivityVertex joinPoint, ref IGrid2D gridObject)
     {
         IActivityVertex rightNode = joinPoint.getRightNodeDirIn();
         IActivityVertex upNode = joinPoint.getUpNodeDirIn();
         IActivityVertex downNode = joinPoint.getDownNodeDirIn();
-        int minNodeY = int.MaxValue;
-        if (rightNode != null && minNodeY > rightNode.getXPosition())
+        int minNodeX = int.MaxValue;
+        if (rightNode != null && minNodeX > rightNode.getXPosition())
         {
-            minNodeY = (int)rightNode.getXPosition();
+            minNodeX = (int)rightNode.getXPosition();
             DebugInfo.normal("rightNode.getXPosition(): " +  rightNode.getXPosition());
         }
-        if (upNode != null && minNodeY > upNode.getXPosition())
+        if (upNode != null && minNodeX > upNode.getXPosition())
         {
-            minNodeY = (int)upNode.getXPosition();
+            minNodeX = (int)upNode.getXPosition();
             DebugInfo.normal("upNode.getXPosition(): " + upNode.getXPosition());
         }
-        if (downNode != null && minNodeY > downNode.getXPosition())
+        if (downNode != null && minNodeX > downNode.getXPosition())
         {
-            minNodeY = (int)downNode.getXPosition();
+            minNodeX = (int)downNode.getXPosition();
             DebugInfo.normal("downNode.getXPosition(): " + downNode.getXPosition());
         }
 
-        minNodeY -= 1;
+        minNodeX -= 1;
         int joinY = rightNode != null ? (int)rightNode.getYPosition() : upNode != null ? (int)upNode.getYPosition() - 1 : (int)downNode.getYPosition() + 1;
-        joinPoint.setXPosition(minNodeY);
+        joinPoint.setXPosition(minNodeX);
         joinPoint.setYPosition(joinY);
         
         // Corridor rooms are inserted before the join point is put on the grid, so the gap between
@@ -346,35 +345,35 @@ public class LeftDirectionGB : IDirectionGB
         {
             placeEmptyNodesBetweenNodes(rightNode, joinPoint, ref gridObject);
         }
-        if (!gridObject.isEmpty(minNodeY, joinY))
+        if (!gridObject.isEmpty(minNodeX, joinY))
         {
-            IDirectionGB.createSpace(joinPoint, this, new Vector2Int(minNodeY, joinY), ref gridObject, true);
+            IDirectionGB.createSpace(joinPoint, this, new Vector2Int(minNodeX, joinY), ref gridObject, true);
         }
-        gridObject.place(minNodeY, joinY, joinPoint);
+        gridObject.place(minNodeX, joinY, joinPoint);
 
         // An up or down predecessor that is not already in the join column is taken off its old
         // cell and moved there. Its gap to its own right node is then filled with corridor rooms.
-        if (upNode != null && gridObject.getPosition(minNodeY, (int)upNode.getYPosition()) != upNode)
+        if (upNode != null && gridObject.getPosition(minNodeX, (int)upNode.getYPosition()) != upNode)
         {
             gridObject.remove((int)upNode.getXPosition(), (int)upNode.getYPosition());
-            upNode.setXPosition(minNodeY);
+            upNode.setXPosition(minNodeX);
             placeEmptyNodesBetweenNodes(upNode.getRightNode(), upNode, ref gridObject);
-            if (!gridObject.isEmpty(minNodeY, (int)upNode.getYPosition()))
+            if (!gridObject.isEmpty(minNodeX, (int)upNode.getYPosition()))
             {                
-                IDirectionGB.createSpace(upNode, this, new Vector2Int(minNodeY, (int)upNode.getYPosition()), ref gridObject, true);
+                IDirectionGB.createSpace(upNode, this, new Vector2Int(minNodeX, (int)upNode.getYPosition()), ref gridObject, true);
             }
-            gridObject.place(minNodeY, (int)upNode.getYPosition(), upNode);
+            gridObject.place(minNodeX, (int)upNode.getYPosition(), upNode);
         }
-        if (downNode != null && gridObject.getPosition(minNodeY, (int)downNode.getYPosition()) != downNode)
+        if (downNode != null && gridObject.getPosition(minNodeX, (int)downNode.getYPosition()) != downNode)
         {
             gridObject.remove((int)downNode.getXPosition(), (int)downNode.getYPosition());
-            downNode.setXPosition(minNodeY);
+            downNode.setXPosition(minNodeX);
             placeEmptyNodesBetweenNodes(downNode.getRightNode(), downNode, ref gridObject);
-            if (!gridObject.isEmpty(minNodeY, (int)downNode.getYPosition()))
+            if (!gridObject.isEmpty(minNodeX, (int)downNode.getYPosition()))
             {
-                IDirectionGB.createSpace(downNode, this, new Vector2Int(minNodeY, (int)downNode.getYPosition()), ref gridObject, true);
+                IDirectionGB.createSpace(downNode, this, new Vector2Int(minNodeX, (int)downNode.getYPosition()), ref gridObject, true);
             }
-            gridObject.place(minNodeY, (int)downNode.getYPosition(), downNode);
+            gridObject.place(minNodeX, (int)downNode.getYPosition(), downNode);
         }
     }
 
@@ -542,8 +541,8 @@ public class LeftDirectionGB : IDirectionGB
         Stack<IActivityVertex> lastOutNodes = null;
         if (!gridObject.isEmpty(x - 1, y))
         {
-            getLengths(new Vector2Int(x - 1, y), out int test1, out int test2, ref gridObject);
-            createSpace(new Vector2Int(x - 1, y), test1, ref gridObject, false, out lastOutNodes);
+            getLengths(new Vector2Int(x - 1, y), out int shiftLengthDir, out int shiftLengthOppositeDir, ref gridObject);
+            createSpace(new Vector2Int(x - 1, y), shiftLengthDir, ref gridObject, false, out lastOutNodes);
         }
         gridObject.place((x - 1), y, actualNode);
         gridObject.remove(x, y);

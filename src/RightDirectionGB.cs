@@ -192,18 +192,18 @@ public class RightDirectionGB : IDirectionGB
     /// </summary>
     public override void getLengths(Vector2Int newPosition, out int shiftLengthDir, out int shiftLengthOppositeDir, ref IGrid2D gridObject)
     {
-        int test1 = newPosition.getX();
-        int test2 = newPosition.getY();
+        int posX = newPosition.getX();
+        int posY = newPosition.getY();
         shiftLengthDir = 0;
         shiftLengthOppositeDir = 0;
-        while (!gridObject.isEmpty(test1, test2))
+        while (!gridObject.isEmpty(posX, posY))
         {
-            shiftLengthDir += 1; test1++;
+            shiftLengthDir += 1; posX++;
         }
-        test1 = newPosition.getX();
-        while (!gridObject.isEmpty(test1, test2))
+        posX = newPosition.getX();
+        while (!gridObject.isEmpty(posX, posY))
         {
-            shiftLengthOppositeDir += 1; test1--;
+            shiftLengthOppositeDir += 1; posX--;
         }
     }
 
@@ -533,8 +533,8 @@ public class RightDirectionGB : IDirectionGB
         Stack<IActivityVertex> lastOutNodes = null;
         if (!gridObject.isEmpty(x + 1, y))
         {
-            getLengths(new Vector2Int(x + 1, y), out int test1, out int test2, ref gridObject);
-            createSpace(new Vector2Int(x + 1, y), test1, ref gridObject, false, out lastOutNodes);
+            getLengths(new Vector2Int(x + 1, y), out int shiftLengthDir, out int shiftLengthOppositeDir, ref gridObject);
+            createSpace(new Vector2Int(x + 1, y), shiftLengthDir, ref gridObject, false, out lastOutNodes);
         }
         gridObject.place((x + 1), y, actualNode);
         gridObject.remove(x, y);
