@@ -290,35 +290,35 @@ public class ActivityVertex : IRoomDefinition, IActivityVertex
     /// </summary>
     public List<IDoorDefinition> getDoors(float wallWidth, float hallwayWidth)
     {
-        List<IDoorDefinition> re = new List<IDoorDefinition>();
+        List<IDoorDefinition> doors = new List<IDoorDefinition>();
         if (Char.ToLower(ID) != 'l') {
             return null;
         }
 
         if (leftHallway != null) {
             if (!leftHallway.isDirectedOut(this)) {
-                re.Add(new DoorDefiniton(new Vector2(x + wallWidth, y + height / 2 - hallwayWidth / 2), hallwayWidth, -90, digit));
+                doors.Add(new DoorDefiniton(new Vector2(x + wallWidth, y + height / 2 - hallwayWidth / 2), hallwayWidth, -90, digit));
 
             }
         }
         if (rightHallway != null) {
             if (!rightHallway.isDirectedOut(this)) {
-                re.Add(new DoorDefiniton(new Vector2(x - wallWidth + width, y + height / 2 - hallwayWidth / 2), hallwayWidth, -90, digit));
+                doors.Add(new DoorDefiniton(new Vector2(x - wallWidth + width, y + height / 2 - hallwayWidth / 2), hallwayWidth, -90, digit));
 
             }
         }
         if (upHallway != null) {
             if (!upHallway.isDirectedOut(this)) {
-                re.Add(new DoorDefiniton(new Vector2(x + width / 2 - hallwayWidth / 2, y + height - wallWidth), hallwayWidth, 0, digit));
+                doors.Add(new DoorDefiniton(new Vector2(x + width / 2 - hallwayWidth / 2, y + height - wallWidth), hallwayWidth, 0, digit));
             }
         }
         if (downHallway != null) {
             if (!downHallway.isDirectedOut(this)) {
-                re.Add(new DoorDefiniton(new Vector2(x + width / 2 - hallwayWidth / 2, y + wallWidth), hallwayWidth, 0, digit));
+                doors.Add(new DoorDefiniton(new Vector2(x + width / 2 - hallwayWidth / 2, y + wallWidth), hallwayWidth, 0, digit));
 
             }
         }
-        return re;
+        return doors;
     }
 
     public List<IDoorDefinition> getUnlockDoors(float wallWidth, float hallwayWidth, bool placeAnyWhere)

@@ -54,9 +54,9 @@ public class Grammar : IGrammar {
 		// Each line has the form key/grammar/count:pairs:pairs, where pairs are a-b values joined
 		// by commas; a line that does not match, such as a trailing empty line, makes the indexing
 		// or int.Parse throw.
-		string[] fl = fileToRead.text.Split('\n');
-		for (int i = 0; i < fl.Length; i++) {
-			string[] category = fl[i].Split('/');
+		string[] lines = fileToRead.text.Split('\n');
+		for (int i = 0; i < lines.Length; i++) {
+			string[] category = lines[i].Split('/');
 			char keyID = category[0][0];
 			string grammarString = category[1];
 			string[] restCategories = category[2].Split(':');

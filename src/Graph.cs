@@ -91,8 +91,8 @@ public class Graph : IGraph
             indexInQueue.Enqueue(i);
         }
 
-        IActivityVertex tmpActivity;
-        List<IActivityVertex> tmpList;
+        IActivityVertex actualActivity;
+        List<IActivityVertex> actualDirectedOut;
 
         List<IActivityVertex> visitedList = new List<IActivityVertex>();
 
@@ -100,27 +100,27 @@ public class Graph : IGraph
 
         while (activityQueue.Count > 0)
         {
-            tmpActivity = activityQueue.Dequeue();
+            actualActivity = activityQueue.Dequeue();
             int index = indexInQueue.Dequeue();
 
-            if (visitedList.Contains(tmpActivity))
+            if (visitedList.Contains(actualActivity))
                 continue;
 
-            visitedList.Add(tmpActivity);
+            visitedList.Add(actualActivity);
 
             // The index is the position within the parent's out list, not a global counter; it is
             // dequeued with its vertex, so a skipped vertex takes its index along.
-            graphOut += tmpActivity.getFullID() + ", i:" + index
-                            + ",DirectedOut: " + tmpActivity.getActivityDirectedOut().Count
-                            + ",DirectedIn: " + tmpActivity.getActivityDirectedIn().Count
-                            + ",descendant: " + (tmpActivity.getDescendant() != null ? tmpActivity.getDescendant().getFullID() : string.Empty)
-                            + ",predecessor: " + (tmpActivity.getPredecessor() != null ? tmpActivity.getPredecessor().getFullID() : string.Empty);
+            graphOut += actualActivity.getFullID() + ", i:" + index
+                            + ",DirectedOut: " + actualActivity.getActivityDirectedOut().Count
+                            + ",DirectedIn: " + actualActivity.getActivityDirectedIn().Count
+                            + ",descendant: " + (actualActivity.getDescendant() != null ? actualActivity.getDescendant().getFullID() : string.Empty)
+                            + ",predecessor: " + (actualActivity.getPredecessor() != null ? actualActivity.getPredecessor().getFullID() : string.Empty);
 
-            tmpList = tmpActivity.getActivityDirectedOut();
-            for (int j = 0; j < tmpList.Count; j++)
+            actualDirectedOut = actualActivity.getActivityDirectedOut();
+            for (int j = 0; j < actualDirectedOut.Count; j++)
             {
-                graphOut += ", actualDirectedOut[" + j + "]: " + tmpList[j].getFullID();
-                activityQueue.Enqueue(tmpList[j]);
+                graphOut += ", actualDirectedOut[" + j + "]: " + actualDirectedOut[j].getFullID();
+                activityQueue.Enqueue(actualDirectedOut[j]);
                 indexInQueue.Enqueue(j);
             }
             graphOut += " \n";

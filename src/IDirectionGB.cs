@@ -26,9 +26,9 @@ public abstract class IDirectionGB {
     public static IDirectionGB getRandomDirectionByUsed(ref List<IDirectionGB> directions, ILevelPRNG rnd)
     {
         int index = rnd.getRandomInt(directions.Count - 1);
-        IDirectionGB tmpDirection = directions[index];
+        IDirectionGB drawnDirection = directions[index];
         directions.RemoveAt(index);
-        return tmpDirection;
+        return drawnDirection;
    }
 
     public static IDirectionGB getDirectionByEnum(DirectionEnumGB? enumDirection)

@@ -17,7 +17,7 @@ public interface IhallwayGB : IHallwayDefinition
     /// <summary>
     /// Sets the world position of the start end of the hallway.
     /// </summary>
-    void setStartPosition(Vector2 startNode);
+    void setStartPosition(Vector2 startPosition);
 
-    void setEndPosition(Vector2 endNode);
+    void setEndPosition(Vector2 endPosition);
 }

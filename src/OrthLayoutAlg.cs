@@ -333,16 +333,16 @@ public class OrthLayoutAlg : IOrthLayoutAlg
         IDirectionGB.DirectionEnumGB? directionResult = null;
         Queue<IActivityVertex> queue = new Queue<IActivityVertex>();
         queue.Enqueue(node); //start from start node
-        IActivityVertex q, left, right, up, down;
+        IActivityVertex actualNode, left, right, up, down;
         // When the gateway has a direction stored for its empty node, that direction wins over the
         // side it was reached from.
         IDirectionGB.DirectionEnumGB? directionFromGateway = predecessor.isDirectedOutEmptyNode();
         while(queue.Count>0){
-            q = queue.Dequeue();
-            left = q.getLeftNodeDirIn();
-            right = q.getRightNodeDirIn();
-            up = q.getUpNodeDirIn();
-            down = q.getDownNodeDirIn();
+            actualNode = queue.Dequeue();
+            left = actualNode.getLeftNodeDirIn();
+            right = actualNode.getRightNodeDirIn();
+            up = actualNode.getUpNodeDirIn();
+            down = actualNode.getDownNodeDirIn();
             if(left!=null){
                 // An "e00" node sitting orthogonally after predecessor counts as reaching it.
                 if(left.getFullID()=="e00" && left.isDirectedInPredecessorOrthogonal(predecessor)) {
