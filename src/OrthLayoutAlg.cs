@@ -253,11 +253,10 @@ public class OrthLayoutAlg : IOrthLayoutAlg
      * Create head layout for graph
      */
     private void setDirectionsAndEmptyRooms(IActivityVertex[] topologicalOrder, ILevelPRNG rnd, ref IGraph graph) {
-        // --1-- place start node and its children
+        // place start node and its children
         IActivityVertex startNode = topologicalOrder[0];
         placeStartNode(startNode, rnd);
 
-        //--2--
         IActivityVertex actualNode;
         List<IActivityVertex> actualDirectedOut;
         List<IActivityVertex> actualDirectedIn;

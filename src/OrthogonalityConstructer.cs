@@ -5,7 +5,7 @@ using System.Linq;
 
 /**
  * Transform PN to form without crosses
- * This class represent this transformation and DOES NOT WORK!!!!
+ * This class represent this transformation
  * */
 public class OrthogonalityConstructer : IOrthogonalityConstructor
 {
