@@ -27,8 +27,7 @@ public class ActivityFactory : IActivityFactory {
 	}
 
 	public IActivityVertex createEmptyHallway() {
-		IActivityVertex result = new ActivityVertex('h', false, 0, numberOfEmpty++);
-		return result;
+		return new ActivityVertex('h', false, 0, numberOfEmpty++);
 	}
 
 	public static IActivityFactory getInstance() {
