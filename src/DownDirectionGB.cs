@@ -407,8 +407,8 @@ public class DownDirectionGB : IDirectionGB {
 		int startX = (int)startNode.getXPosition();
 		int endY = (int)endNode.getYPosition();
 		int length = startY - endY;
-		// It walks down from one row under startNode to one
-		// row above endNode. For start y 5 and end y 2 it places empties at y 4 and 3.
+		// Walks down from one row under startNode to one row above endNode. For start y 5 and end
+		// y 2 it places empties at y 4 and 3.
 		int y = startY - 1;
 		IActivityVertex newEmpty;
 		IActivityVertex lastNode = startNode;
