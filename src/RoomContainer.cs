@@ -9,11 +9,11 @@ using UnityEngine;
 public class RoomContainer : IRoomDefinition, IRoomContainer {
 	private static float HEAP_OF_GOLD_CHANCE = 0.3f;
 
-	private System.Int32 agentID;
-	private System.Int32 roomID;
+	private int agentID;
+	private int roomID;
 	private Vector2Int position;
-	private System.Int32 width;
-	private System.Int32 height;
+	private int width;
+	private int height;
 	private List<IKeyContainer> keys;
 	private List<IRoomObject> roomObjects;
 	private IHallwayContainer leftHallway;
@@ -27,9 +27,9 @@ public class RoomContainer : IRoomDefinition, IRoomContainer {
 	/// <summary>
 	/// -1 means no distance has been set yet.
 	/// </summary>
-	private System.Int32 roomDistance = -1;
+	private int roomDistance = -1;
 
-	public RoomContainer(System.Int32 roomID, Vector2Int position, System.Int32 width, System.Int32 height, System.Int32 agentID) {
+	public RoomContainer(int roomID, Vector2Int position, int width, int height, int agentID) {
 		this.position = position;
 		this.width = width;
 		this.height = height;
@@ -46,16 +46,16 @@ public class RoomContainer : IRoomDefinition, IRoomContainer {
 	public void removeKey(IKeyContainer keyID) {
 		this.keys.Remove(keyID);
 	}
-	public System.Int32 getHeight() {
+	public int getHeight() {
 		return this.height;
 	}
-	public System.Int32 getWidth() {
+	public int getWidth() {
 		return this.width;
 	}
 	public Vector2Int getPosition() {
 		return this.position;
 	}
-	public System.Boolean isHallwayByDirectionIn(IDirection direction) {
+	public bool isHallwayByDirectionIn(IDirection direction) {
 		return direction.isHallwayByDirectionIn(this);
 	}
 	public IHallwayContainer getLeftHallway() {
@@ -106,7 +106,7 @@ public class RoomContainer : IRoomDefinition, IRoomContainer {
 	public void setDownKeyHallway(IKeyContainer keyDownHallway) {
 		this.keyDownHallway = keyDownHallway;
 	}
-	public System.Int32 getAgentID() {
+	public int getAgentID() {
 		return this.agentID;
 	}
 	/// <summary>
@@ -126,21 +126,21 @@ public class RoomContainer : IRoomDefinition, IRoomContainer {
 	public Vector2Int getLeftBottomOut() {
 		return this.position;
 	}
-	public Vector2Int getLeftBottomIn(System.Int32 wallWidth) {
+	public Vector2Int getLeftBottomIn(int wallWidth) {
 		return new Vector2Int ( position.getX () + wallWidth, position.getY () + wallWidth );
 	}
 	public Vector2Int getRightTopOut() {
 		return new Vector2Int ( position.getX () + width, position.getY () + height );
 	}
-	public Vector2Int getRightTopIn(System.Int32 wallWidth) {
+	public Vector2Int getRightTopIn(int wallWidth) {
 		return new Vector2Int ( position.getX () + width - wallWidth, position.getY () + height - wallWidth );
 	}
-	public System.Int32 getRoomID() {
+	public int getRoomID() {
 		return roomID;
 	}
 	public void print() {
 		if (DebugInfo.isDebug ()) {
-			System.String debInfo = "RoomContainer: LeftBottomOut [" + this.getLeftBottomOut().getX() + "," + this.getLeftBottomOut().getY()
+			string debInfo = "RoomContainer: LeftBottomOut [" + this.getLeftBottomOut().getX() + "," + this.getLeftBottomOut().getY()
 				+ "], size: [" + this.getWidth() + "," + this.getHeight() + "]\n";
 			DebugInfo.error(debInfo);
 		}
@@ -160,7 +160,7 @@ public class RoomContainer : IRoomDefinition, IRoomContainer {
 		}
 		roomObjects.Add ( new PortalObject() );
 	}
-	public void addPlayer(System.Int32 totalNumberOfGold) {
+	public void addPlayer(int totalNumberOfGold) {
 		if ( roomObjects == null ) {
 			roomObjects = new List<IRoomObject> ();
 		}
@@ -170,20 +170,20 @@ public class RoomContainer : IRoomDefinition, IRoomContainer {
 	/// Each side is one full wall, or two pieces with a gap of hallwayWidth at the door; side walls
 	/// take the corners and top and bottom are shortened by 2*wallWidth so corners are not doubled.
 	/// </summary>
-	public List<IWallDefinition> getWalls(System.Single hallwayWidth, System.Single wallWidth) {
+	public List<IWallDefinition> getWalls(float hallwayWidth, float wallWidth) {
 		List<IWallDefinition> walls = new List<IWallDefinition> ();
 
 		Vector2 wall;
 		if (leftHallway != null) {
-			wall = (Vector2)leftHallway.getDoorPosition (this, (System.Int32)wallWidth);
-			walls.Add ( new WallDefiniton ((Vector2)position, wallWidth, wall.y - position.getY()) );
+			wall = leftHallway.getDoorPosition (this, (int)wallWidth);
+			walls.Add ( new WallDefiniton (position, wallWidth, wall.y - position.getY()) );
 			walls.Add ( new WallDefiniton ( new Vector2 (wall.x, wall.y + hallwayWidth), wallWidth, position.getY () + height - (wall.y+hallwayWidth)) );
 		} else {
-			walls.Add ( new WallDefiniton ( (Vector2)position, wallWidth, height ) );
+			walls.Add ( new WallDefiniton ( position, wallWidth, height ) );
 		}
 
 		if (rightHallway != null) {
-			wall = (Vector2)rightHallway.getDoorPosition (this, (System.Int32)wallWidth);
+			wall = rightHallway.getDoorPosition (this, (int)wallWidth);
 			walls.Add ( new WallDefiniton ( new Vector2 ( position.getX() + width - wallWidth, position.getY() ), wallWidth, wall.y - position.getY() ) );
 			walls.Add ( new WallDefiniton ( new Vector2 (wall.x, wall.y + hallwayWidth), wallWidth, position.getY () + height - (wall.y+hallwayWidth)) );
 		} else {
@@ -191,7 +191,7 @@ public class RoomContainer : IRoomDefinition, IRoomContainer {
 		}
 
 		if (upHallway != null) {
-			wall = (Vector2)upHallway.getDoorPosition (this, (System.Int32)wallWidth);
+			wall = upHallway.getDoorPosition (this, (int)wallWidth);
 			walls.Add ( new WallDefiniton ( new Vector2 ( position.getX() + wallWidth, position.getY() + height - wallWidth ), wall.x - position.getX() - wallWidth, wallWidth ) );
 			walls.Add ( new WallDefiniton ( new Vector2 ( wall.x+hallwayWidth, position.getY() + height - wallWidth ), position.getX () + width - (wall.x + hallwayWidth)-wallWidth, wallWidth ) );
 		} else {
@@ -199,7 +199,7 @@ public class RoomContainer : IRoomDefinition, IRoomContainer {
 		}
 
 		if (downHallway != null) {
-			wall = (Vector2)downHallway.getDoorPosition (this, (System.Int32)wallWidth);
+			wall = downHallway.getDoorPosition (this, (int)wallWidth);
 			walls.Add ( new WallDefiniton ( new Vector2 ( position.getX()+wallWidth, position.getY() ), wall.x - position.getX() - wallWidth, wallWidth ) );
 			walls.Add ( new WallDefiniton ( new Vector2 ( wall.x + hallwayWidth, position.getY() ), position.getX () + width - (wall.x + hallwayWidth)-wallWidth, wallWidth ) );
 		} else {
@@ -214,12 +214,12 @@ public class RoomContainer : IRoomDefinition, IRoomContainer {
 		}
 		// The keys go into a copy, so every call lists each key once.
 		List<IRoomObject> objects = new List<IRoomObject> (roomObjects);
-		for (Int32 i = 0; i < this.keys.Count; ++i) {
+		for (int i = 0; i < this.keys.Count; ++i) {
 			objects.Add (this.keys[i]);
 		}
 		return objects;
 	}
-	public IEmptySpaceDefinition getEmptySpace(System.Single wallWidth) {
+	public IEmptySpaceDefinition getEmptySpace(float wallWidth) {
 		return EmptySpaceDefinition.getInstance ( new Vector2 (position.getX () + wallWidth, position.getY () + wallWidth), width - 2 * wallWidth, height - 2 * wallWidth );
 	}
 
@@ -227,28 +227,28 @@ public class RoomContainer : IRoomDefinition, IRoomContainer {
 	/// Adds a locked door for each keyed side and records it on the hallway, so later
 	/// getUnlockDoors calls skip hallways that already have a door.
 	/// </summary>
-	public List<IDoorDefinition> getDoors(System.Single wallWidth, System.Single hallwayWidth) {
+	public List<IDoorDefinition> getDoors(float wallWidth, float hallwayWidth) {
 		print ();
 		List<IDoorDefinition> doors = new List<IDoorDefinition> ();
 
 		Vector2 doorPosition;
 		if ( keyLeftHallway != null ) {
-			doorPosition = (Vector2)leftHallway.getDoorPosition (this, (System.Int32)wallWidth);
+			doorPosition = leftHallway.getDoorPosition (this, (int)wallWidth);
 			doors.Add ( new DoorDefiniton (doorPosition, hallwayWidth, -90.0f, keyLeftHallway.getKeyID() ) );
 			leftHallway.addNewDoor ();
 		}
 		if (keyRightHallway != null) {
-			doorPosition = (Vector2)rightHallway.getDoorPosition (this, (System.Int32)wallWidth);
+			doorPosition = rightHallway.getDoorPosition (this, (int)wallWidth);
 			doors.Add ( new DoorDefiniton (doorPosition, hallwayWidth, -90.0f, keyRightHallway.getKeyID() ) );
 			rightHallway.addNewDoor ();
 		}
 		if (keyUpHallway != null ) {
-			doorPosition = (Vector2)upHallway.getDoorPosition ( this, (System.Int32)wallWidth);
+			doorPosition = upHallway.getDoorPosition ( this, (int)wallWidth);
 			doors.Add ( new DoorDefiniton (doorPosition, hallwayWidth, 0.0f, keyUpHallway.getKeyID() ) );
 			upHallway.addNewDoor ();
 		}
 		if ( keyDownHallway != null ) {
-			doorPosition = (Vector2)downHallway.getDoorPosition (this, (System.Int32)wallWidth);
+			doorPosition = downHallway.getDoorPosition (this, (int)wallWidth);
 			doors.Add ( new DoorDefiniton (doorPosition, hallwayWidth, 0.0f, keyDownHallway.getKeyID() ) );
 			downHallway.addNewDoor ();
 		}
@@ -258,33 +258,33 @@ public class RoomContainer : IRoomDefinition, IRoomContainer {
 	/// Plain doors go only on unkeyed hallways with no door yet, unless placeAnyWhere lets one
 	/// hallway get doors from both rooms.
 	/// </summary>
-	public List<IDoorDefinition> getUnlockDoors(System.Single wallWidth, System.Single hallwayWidth, System.Boolean placeAnyWhere) {
+	public List<IDoorDefinition> getUnlockDoors(float wallWidth, float hallwayWidth, bool placeAnyWhere) {
 		List<IDoorDefinition> doorsObjects = new List<IDoorDefinition> ();
 		Vector2 loc;
 		if ( leftHallway != null && keyLeftHallway == null) {
 			if (leftHallway.getNumberOfDoors () <= 0 || placeAnyWhere) {
-				loc = (Vector2)leftHallway.getDoorPosition (this, (System.Int32)wallWidth);
+				loc = leftHallway.getDoorPosition (this, (int)wallWidth);
 				doorsObjects.Add ( new DoorDefiniton (loc, hallwayWidth, -90.0f ) );
 				leftHallway.addNewDoor ();
 			}
 		}
 		if ( rightHallway != null && keyRightHallway == null) {
 			if ( rightHallway.getNumberOfDoors () <= 0 || placeAnyWhere ) {
-				loc = (Vector2)rightHallway.getDoorPosition (this, (System.Int32)wallWidth);
+				loc = rightHallway.getDoorPosition (this, (int)wallWidth);
 				doorsObjects.Add ( new DoorDefiniton (loc, hallwayWidth, -90.0f ) );
 				rightHallway.addNewDoor ();
 			}
 		}
 		if ( upHallway != null && keyUpHallway == null ) {
 			if ( upHallway.getNumberOfDoors () <= 0 || placeAnyWhere ) {
-				loc = (Vector2)upHallway.getDoorPosition (this, (System.Int32)wallWidth);
+				loc = upHallway.getDoorPosition (this, (int)wallWidth);
 				doorsObjects.Add ( new DoorDefiniton (loc, hallwayWidth, 0.0f ) );
 				upHallway.addNewDoor ();
 			}
 		}
 		if ( downHallway != null && keyDownHallway == null ) {
 			if ( downHallway.getNumberOfDoors () <= 0 || placeAnyWhere ) {
-				loc = (Vector2)downHallway.getDoorPosition (this, (System.Int32)wallWidth);
+				loc = downHallway.getDoorPosition (this, (int)wallWidth);
 				doorsObjects.Add ( new DoorDefiniton (loc, hallwayWidth, 0.0f ) );
 				downHallway.addNewDoor ();
 			}
@@ -296,29 +296,29 @@ public class RoomContainer : IRoomDefinition, IRoomContainer {
 	/// Order is left, right, up, down; sides use the door y, top and bottom the door x, and -1
 	/// marks a missing hallway.
 	/// </summary>
-	public System.Single[] getDoorPositions(System.Single hallwayWidth, System.Single wallWidth) {
-		System.Single[] doorPositions = new System.Single[4];
+	public float[] getDoorPositions(float hallwayWidth, float wallWidth) {
+		float[] doorPositions = new float[4];
 
 		if (leftHallway!= null) {
-			doorPositions[0] = (System.Single)leftHallway.getDoorPosition (this, (System.Int32)wallWidth).getY();
+			doorPositions[0] = leftHallway.getDoorPosition (this, (int)wallWidth).getY();
 		} else {
 			doorPositions[0] = -1;
 		}
 
 		if ( rightHallway != null ) {
-			doorPositions[1] = (System.Single)rightHallway.getDoorPosition (this, (System.Int32)wallWidth).getY();
+			doorPositions[1] = rightHallway.getDoorPosition (this, (int)wallWidth).getY();
 		} else {
 			doorPositions[1] = -1;
 		}
 
 		if ( upHallway != null ) {
-			doorPositions[2] = (System.Single)upHallway.getDoorPosition (this, (System.Int32)wallWidth).getX();
+			doorPositions[2] = upHallway.getDoorPosition (this, (int)wallWidth).getX();
 		} else {
 			doorPositions[2] = -1;
 		}
 
 		if (downHallway != null) {
-			doorPositions[3] = (System.Single)downHallway.getDoorPosition (this, (System.Int32)wallWidth).getX();
+			doorPositions[3] = downHallway.getDoorPosition (this, (int)wallWidth).getX();
 		} else {
 			doorPositions[3] = -1;
 		}
@@ -326,13 +326,13 @@ public class RoomContainer : IRoomDefinition, IRoomContainer {
 		return doorPositions;
 	}
 	public float getRoomWidth() {
-		return (Single)width;
+		return width;
 	}
 	public float getRoomHeight() {
-		return ((Single)height);
+		return height;
 	}
 	public Vector2 getRoomPosition() {
-		return (Vector2)position;
+		return position;
 	}
 	/// <summary>
 	/// Keeps the smallest distance seen; the first value always replaces the -1 start.
