@@ -10,10 +10,10 @@ using System;
 /// </summary>
 public class ComplexHallwayContainer : IHallwayDefinition, IHallwayContainer
 {
-	System.Collections.Generic.List<IHallwayContainer> hallways;
+	List<IHallwayContainer> hallways;
 	int numberOfDoors;
 
-	public ComplexHallwayContainer(System.Collections.Generic.List<IHallwayContainer> hallways){
+	public ComplexHallwayContainer(List<IHallwayContainer> hallways){
 		this.hallways = hallways;
 	}
 
@@ -128,8 +128,8 @@ public class ComplexHallwayContainer : IHallwayDefinition, IHallwayContainer
 	{
 		List<IWallDefinition> walls= new List<IWallDefinition>();
 
-		string infor1String = string.Empty;
-		string infor2String = string.Empty;
+		string lastDirectionInfo = string.Empty;
+		string nextDirectionInfo = string.Empty;
 
         ///DEBUG
         Debug.LogWarning("hallways.COUNT: " + hallways.Count);
@@ -146,19 +146,19 @@ public class ComplexHallwayContainer : IHallwayDefinition, IHallwayContainer
 				nextDirection = null;
 
 			if (lastDirection != null)
-				infor1String = lastDirection.GetType() + ", ";
+				lastDirectionInfo = lastDirection.GetType() + ", ";
 			else
-				infor1String = "null" + ", ";
+				lastDirectionInfo = "null" + ", ";
 			
 			if (nextDirection != null)
-				infor2String = nextDirection.GetType() + ", ";
+				nextDirectionInfo = nextDirection.GetType() + ", ";
 			else
-				infor2String = "null" + ", ";
+				nextDirectionInfo = "null" + ", ";
 
             ///DEBUG
             Debug.LogWarning("ACTUAL DIRECTION: " + hallways[i].getStartDirection());
-			Debug.LogWarning("lastDirections: " + infor1String);
-			Debug.LogWarning("nextDirections: " + infor2String);
+			Debug.LogWarning("lastDirections: " + lastDirectionInfo);
+			Debug.LogWarning("nextDirections: " + nextDirectionInfo);
 			Debug.LogWarning("**************************");
 			
 			walls.AddRange(hallways[i].getWalls(lastDirection, nextDirection));
@@ -212,8 +212,8 @@ public class ComplexHallwayContainer : IHallwayDefinition, IHallwayContainer
 	}
 
 	public IEnumerable<IHallwayDefinition> getSHallwayDefinitions(){
-		// Casts through object, which relies on runtime covariance of the list.
-		return (IEnumerable<IHallwayDefinition>)(object)hallways;
+		// Returns the list itself, through the covariance of IEnumerable.
+		return hallways;
 	}
 
 	public Vector2 getStartLeftPosition()
