@@ -265,7 +265,7 @@ public class Agent : IAgent
     }
    
     /// <summary>
-    /// Jumps to a neighbouring room already built; fja caps this at about 41 jumps so two linked
+    /// Jumps to a neighbouring room already built; jumpsLeft caps this at about 41 jumps so two linked
     /// rooms cannot bounce forever.
     /// </summary>
     private void moveExistingRoom()
@@ -275,7 +275,7 @@ public class Agent : IAgent
         {
             return;
         }
-        int fja = 40;
+        int jumpsLeft = 40;
         DebugInfo.normal("(agentsIntelligence.canMoveExistingRoom()) && direction.findExistingRooms :"+ direction.getTypeInfo());
         // A jump happens when the intelligence allows it, or is forced when the current room has
         // no free exit left.
@@ -284,8 +284,8 @@ public class Agent : IAgent
         (!direction.getPossibleDirectionsFromRoom(actualRoom, out List<IDirection> directions, out List<int> lengthsRoomHallway, out List<Vector2Int> positions, collisionNet, out List<int> endNumbers,
         WALL_WIDTH, HALLWAY_WIDTH))))
         { 
-            if (fja < 0) break;
-            fja--;
+            if (jumpsLeft < 0) break;
+            jumpsLeft--;
             int index =rnd.getRandomInt(existingRooms.Count-1);
             actualRoom = existingRooms[index];
             DebugInfo.normal("index: " +index );
@@ -301,18 +301,18 @@ public class Agent : IAgent
         // Only non-main passes link, and only from a room they created themselves.
         if (agentID != MAIN_AGENT_ID && agentID == actualRoom.getAgentID())
         {
-            List<int> index = getPossibleHalwayToRoomCollision(endNumbers);
+            List<int> endRoomHallwayIndexes = getPossibleHalwayToRoomCollision(endNumbers);
             
-            if (index.Count > 0 && agentsIntelligence.canConnectToOtherRoom() )
-            {  DebugInfo.warning("endRoomHallwayIndexes.Count: " +index.Count);
-                for(int cc=0; cc<index.Count; cc++){
-                int randomIndex = index[cc];
+            if (endRoomHallwayIndexes.Count > 0 && agentsIntelligence.canConnectToOtherRoom() )
+            {  DebugInfo.warning("endRoomHallwayIndexes.Count: " +endRoomHallwayIndexes.Count);
+                for(int cc=0; cc<endRoomHallwayIndexes.Count; cc++){
+                int randomIndex = endRoomHallwayIndexes[cc];
                 IDirection randomDirection = directions[randomIndex];
                 Vector2Int randomPosition = positions[randomIndex];
                 int randomLength = lengthsRoomHallway[randomIndex];
-                Vector2Int room = randomDirection.getCollisionPoint(randomPosition, randomLength);
+                Vector2Int collisionDetectionPoint = randomDirection.getCollisionPoint(randomPosition, randomLength);
 
-                int roomID = collisionNet.getRoomIDByCollisionPoint(room.getX(), room.getY());
+                int roomID = collisionNet.getRoomIDByCollisionPoint(collisionDetectionPoint.getX(), collisionDetectionPoint.getY());
                 IRoomContainer randomRoom = objectMap.findRoomByID(roomID);
                 // Skips a target that already has a hallway coming in from this direction.
                 if (!randomRoom.isHallwayByDirectionIn(randomDirection))
@@ -360,14 +360,14 @@ public class Agent : IAgent
     {
         this.direction = randomDirection;
         this.position = randomPosition;
-        IHallwayContainer temp = moveSpecificLength(randomLength + 1);
+        IHallwayContainer newActualHallway = moveSpecificLength(randomLength + 1);
         if (actualHallway == null)
         {
-            actualHallway = temp;
+            actualHallway = newActualHallway;
         }
         else
         {
-            actualHallway.connectHallway(temp);
+            actualHallway.connectHallway(newActualHallway);
         }
         direction.setHallwayByDirectionInComing(randomRoom, actualHallway);
         // A positive first key locks the incoming door with a key that copies that ID, not a new
@@ -382,7 +382,7 @@ public class Agent : IAgent
         objectMap.addHallway(actualHallway);
         // Only the last piece is added to the net here; earlier pieces were added as the hallway
         // grew.
-        collisionNet.addHallway(temp, WALL_WIDTH, HALLWAY_WIDTH);
+        collisionNet.addHallway(newActualHallway, WALL_WIDTH, HALLWAY_WIDTH);
         lastHallway = null;
         actualHallway = null;
     }
@@ -519,16 +519,16 @@ public class Agent : IAgent
         {
             int rndDirFromPos = getRandomDirection(possibleDirections);
             direction = possibleDirections[rndDirFromPos];
-            IHallwayContainer temp = move(lengths[rndDirFromPos]);
+            IHallwayContainer newHallway = move(lengths[rndDirFromPos]);
             collisionNet.addHallway(lastHallway, WALL_WIDTH, HALLWAY_WIDTH);
-            lastHallway = temp;
+            lastHallway = newHallway;
             if (actualHallway != null)
             {
-                actualHallway = actualHallway.connectHallway(temp);
+                actualHallway = actualHallway.connectHallway(newHallway);
             }
             else
             {
-                actualHallway=temp;
+                actualHallway=newHallway;
             }
             return true;
 
@@ -589,14 +589,14 @@ public class Agent : IAgent
                 }
                 queueRoom.Enqueue(possibleRooms[j]);
                 queueDirection.Enqueue(possibleDirections[j]);
-                actualQueueDirection.findLocks(agentID,actualQueueRoom, out int tempFKey, out int tempNKey);
-                if(nextfirstLock <= -1 && tempFKey>-1){
-                    firstLocks.Enqueue(tempFKey);
+                actualQueueDirection.findLocks(agentID,actualQueueRoom, out int firstLock, out int numberOfLock);
+                if(nextfirstLock <= -1 && firstLock>-1){
+                    firstLocks.Enqueue(firstLock);
                 }
                 else{
                  firstLocks.Enqueue(nextfirstLock);
                 }
-                queueLocks.Enqueue(tempNKey + nextnumberOfLock);
+                queueLocks.Enqueue(numberOfLock + nextnumberOfLock);
             }
         }
     }

@@ -132,7 +132,7 @@ public class AgentP : IAgent {
     /// konstruktor pro vedlejší agenty
     /// </summary>
     private AgentP(ILevelPRNG rnd, IIntelligence agentsIntelligence, int roomLength,int minRoomLength, int maxRoomLength, Dictionary<IKeyContainer, IRoomContainer> keyIDsForUse, Vector2 position, IRoomContainer startRoom, ICollisionNet collisionNet, IObjectMap objectMap, IDirection direction, bool isDesign){
-        this.position = (Vector2Int)position;
+        this.position = position;
         this.startRoom = startRoom;
         this.rnd = rnd;
 
@@ -242,7 +242,7 @@ public class AgentP : IAgent {
         DebugInfo.normal("-------------------------------------------");
 
         //pokus se připojit k existující místnosti
-        bool hard = false;
+        bool isConnected = false;
 
         List<IDirection> directions;
         List<int> lengthsRoomToHallway;
@@ -258,7 +258,7 @@ public class AgentP : IAgent {
                 DebugInfo.warning("CREATE CONNECTION TO EXISTING ROOM TRUE!!!!");
                 collisionNet.print();
                 DebugInfo.normal("-------------------------------------------");
-                hard = true;
+                isConnected = true;
                 int index = directions.FindIndex(ByReference(direction));
                 directions.RemoveAt(index);
                 lengthsRoomToHallway.RemoveAt(index);
@@ -315,7 +315,7 @@ public class AgentP : IAgent {
                 actualHallway = null;
             }
             // After a loop-back connection the agent ends even if it also built a room.
-            if (!isRoom || hard) {
+            if (!isRoom || isConnected) {
 
                 if (agentID == MAIN_AGENT_ID) {
                     actualRoom.addPortal();
@@ -341,7 +341,7 @@ public class AgentP : IAgent {
 
     /// <summary>
     /// Jumps to a random neighbouring room while one exists and either chance allows or no exit is
-    /// left; end caps it at about 40 jumps so it cannot spin forever.
+    /// left; jumpsLeft caps it at about 40 jumps so it cannot spin forever.
     /// </summary>
     private void moveExistingRoom() {
         if (actualRoom == null) {
@@ -350,20 +350,20 @@ public class AgentP : IAgent {
 
         List<IRoomContainer> existingRooms;
         List<IDirection> newDirections;
-        int end = 40;
+        int jumpsLeft = 40;
 
-        List<IDirection> directions2;
-        List<int> lengthsRoomToHallway2;
-        List<Vector2Int> positions2;
-        List<int> endNumbers2;
+        List<IDirection> directions;
+        List<int> lengthsRoomToHallway;
+        List<Vector2Int> positions;
+        List<int> endNumbers;
 
         DebugInfo.normal("(agentsIntelligence.canMoveExistingRoom()) && direction.findExistingRooms :" + direction.getTypeInfo() );
 
-        while (direction.findExistingRooms(actualRoom, out existingRooms, out newDirections) && (agentsIntelligence.canMoveExistingRoom() || !direction.getPossibleDirectionsFromRoom(actualRoom, out directions2, out lengthsRoomToHallway2, out positions2, collisionNet, out endNumbers2, WALL_WIDTH, HALLWAY_WIDTH))) {
-            if (end < 0) {
+        while (direction.findExistingRooms(actualRoom, out existingRooms, out newDirections) && (agentsIntelligence.canMoveExistingRoom() || !direction.getPossibleDirectionsFromRoom(actualRoom, out directions, out lengthsRoomToHallway, out positions, collisionNet, out endNumbers, WALL_WIDTH, HALLWAY_WIDTH))) {
+            if (jumpsLeft < 0) {
                 break;
             }
-            end--;
+            jumpsLeft--;
             int index = rnd.getRandomInt(existingRooms.Count - 1);
             actualRoom = existingRooms[index];
             DebugInfo.normal("index: " + index);
@@ -552,12 +552,12 @@ public class AgentP : IAgent {
 			// can always leave the first room.
 			if (keyIDsForUse.Count > 0 && agentsIntelligence.canPlaceDoor () && startRoom != actualRoom && direction != NoDirection.getInstance (rnd)) {
 				DebugInfo.error (" place lock to door  place lock to door  place lock to door place lock to door  place lock to door");
-				int index2 = rnd.getRandomInt (keyIDsForUse.Count - 1);
+				int keyIndex = rnd.getRandomInt (keyIDsForUse.Count - 1);
 				
 				// Copies the keys to pick one by index; the chosen key is removed so each key
 				// opens at most one door.
 				List <IKeyContainer> klice = new List<IKeyContainer> (keyIDsForUse.Keys);
-				IKeyContainer someObjectKey = klice [index2];
+				IKeyContainer someObjectKey = klice [keyIndex];
 				direction.setKeyDoorByDirectionInComing (actualRoom, someObjectKey);
 				keyIDsForUse.Remove (someObjectKey);
 			}
@@ -623,14 +623,14 @@ public class AgentP : IAgent {
     private void isItPossibleToConnectToOtherRoom(IRoomContainer actualRoom, IRoomContainer connectTo,out int nextnumberOfLock, out int nextfirstLock) {
 
         Queue<IRoomContainer> queue = new Queue<IRoomContainer>();
-        Queue<int> queue2 = new Queue<int>();
-        Queue<int> queue3 = new Queue<int>();
-        Queue<IDirection> queue4 = new Queue<IDirection>();
+        Queue<int> queueLocks = new Queue<int>();
+        Queue<int> firstLocks = new Queue<int>();
+        Queue<IDirection> queueDirection = new Queue<IDirection>();
         
         queue.Enqueue(connectTo);
-        queue2.Enqueue(0);
-        queue3.Enqueue(-1);
-        queue4.Enqueue(NoDirection.getInstance(rnd));
+        queueLocks.Enqueue(0);
+        firstLocks.Enqueue(-1);
+        queueDirection.Enqueue(NoDirection.getInstance(rnd));
 
         nextfirstLock = -1;
         nextnumberOfLock = 0;
@@ -642,9 +642,9 @@ public class AgentP : IAgent {
             }
 
             IRoomContainer room = queue.Dequeue();
-            IDirection direction = queue4.Dequeue();
-            nextnumberOfLock = queue2.Dequeue();
-            nextfirstLock = queue3.Dequeue();
+            IDirection direction = queueDirection.Dequeue();
+            nextnumberOfLock = queueLocks.Dequeue();
+            nextfirstLock = firstLocks.Dequeue();
 
             if (passedRooms.Contains(room)) {
                 continue;
@@ -665,17 +665,17 @@ public class AgentP : IAgent {
                 }
 
                 queue.Enqueue(existingRooms[i]);
-                queue4.Enqueue(newDirections[i]);
+                queueDirection.Enqueue(newDirections[i]);
                 direction.findLocks(agentID, room, out firstLock, out numberOfLock);
                 // The first lock seen on a path is kept; later locks only add to the count.
                 if (nextfirstLock <= -1 && firstLock > -1) {
-                    queue3.Enqueue(firstLock);
+                    firstLocks.Enqueue(firstLock);
                 }
                 else
                 {
-                    queue3.Enqueue(nextfirstLock);
+                    firstLocks.Enqueue(nextfirstLock);
                 }
-                queue2.Enqueue(numberOfLock + nextnumberOfLock);
+                queueLocks.Enqueue(numberOfLock + nextnumberOfLock);
             }
 
         }
