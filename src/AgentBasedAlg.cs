@@ -35,19 +35,19 @@ public class AgentBasedAlg
         IIntelligence ii = new BasicInteligence(2, 2, maxLocksToConnect, rnd, chancePlaceKey, chancePlaceGold, chancePlaceDoor, chanceConnectToOtherRoom, chanceMoveExistingRoom);
         // The seeded PRNG is shared with the factories, so the layout and the decoration both
         // repeat for a seed.
-        Agent temp = new Agent(rnd, width, height, ii, mainRoomLength, minRoomLength, maxRoomLength);
-        temp.start();
-        temp.returnOnStart();
+        Agent agent = new Agent(rnd, width, height, ii, mainRoomLength, minRoomLength, maxRoomLength);
+        agent.start();
+        agent.returnOnStart();
         // The loop runs numberOfAgents passes after the main pass, all on the same Agent.
         for (int i = 0; i < numberOfAgents; i++)
         {
 
-            temp.start();
-            temp.returnOnStart();
+            agent.start();
+            agent.returnOnStart();
         }
         // Must run before the map is read, so unused keys are not built into rooms.
-        temp.clear();
-        IObjectMap om = temp.getObjectMap();
+        agent.clear();
+        IObjectMap om = agent.getObjectMap();
         var hallways = om.getHallways();
         var rooms = om.getRooms();
         GameObject parent = new GameObject();
@@ -76,7 +76,7 @@ public class AgentBasedAlg
         fF.createFloor(parent, width, height);
         wallMeshFactory.setMaterialPath("Materials/MarbleTiles0152_1_S");
         // Resets the shared agent counter for the next generation.
-        temp.setStartAgentID();
+        agent.setStartAgentID();
 
         setTouchDetection();
     }

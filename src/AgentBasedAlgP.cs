@@ -33,12 +33,12 @@ public class AgentBasedAlgP : IPCGAlgorithm
     {
         DebugInfo.normal("numberOfAgents: "+numberOfAgents);
         IIntelligence ii = new BasicInteligence(2, 2, maxLocksToConnect, rnd, chancePlaceKey, chancePlaceGold, chancePlaceDoor, chanceConnectToOtherRoom, chanceMoveExistingRoom);
-        AgentP temp = new AgentP(rnd, width, height, ii, mainRoomLength, minRoomLength, maxRoomLength,isDesign);
+        AgentP firstAgent = new AgentP(rnd, width, height, ii, mainRoomLength, minRoomLength, maxRoomLength,isDesign);
         // The first agent runs alone; next may spawn more agents, and the total is capped by
         // numberOfAgentsToBeCreated.
-        temp.start();
+        firstAgent.start();
         Queue<AgentP> queAgents  = new Queue<AgentP>();
-        queAgents.Enqueue(temp);
+        queAgents.Enqueue(firstAgent);
         AgentP actualAgent;
         List<AgentP> newAgents;
         int numberOfAgentsToBeCreated = numberOfAgents-1;
@@ -57,9 +57,9 @@ public class AgentBasedAlgP : IPCGAlgorithm
             }
         }
         
-        temp.setStartAgentID();
-        temp.clear();
-        IObjectMap om = temp.getObjectMap();
+        firstAgent.setStartAgentID();
+        firstAgent.clear();
+        IObjectMap om = firstAgent.getObjectMap();
         var hallways = om.getHallways();
         var rooms = om.getRooms();
         
@@ -94,7 +94,7 @@ public class AgentBasedAlgP : IPCGAlgorithm
         }
         
         wallMeshFactory.setMaterialPath("Materials/MarbleTiles0152_1_S");
-        temp.clear();
+        firstAgent.clear();
         if(!(isDesign)){
             setTouchDetection();
         }

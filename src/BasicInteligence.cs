@@ -72,12 +72,12 @@ public class BasicInteligence : IIntelligence {
     /// fifth call on.
     /// </summary>
     public bool canMoveExistingRoom() {
-        float temp = chanceMoveExistingRoom;
+        float chance = chanceMoveExistingRoom;
         chanceMoveExistingRoom -= decreaseChanceExistingRoom;
-        if (temp <= 0) {
+        if (chance <= 0) {
             return false;
         }
-        return rnd.getRandom(1) < temp;
+        return rnd.getRandom(1) < chance;
     }
 
     public bool canPlaceDoor() {
