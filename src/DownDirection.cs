@@ -80,7 +80,7 @@ public class DownDirection : IDirection
 	}
 
 	/// <summary>
-	/// Scans rows below position across the full width a (walls plus hallway). Length becomes the
+	/// Scans rows below position across the full width (walls plus hallway). Length becomes the
 	/// last fully free row before a blocked one, or MAX_SHIFT_LENGTH if none is blocked. The return
 	/// value describes the row just past that length.
 	/// </summary>
@@ -88,8 +88,8 @@ public class DownDirection : IDirection
 		length = MAX_SHIFT_LENGTH;
 		int lengthUp = wallWidth;
 		int lengthDown = wallWidth;
-		int a;
-		getLengthsByWWandHW(wallWidth,hallwayWidth, out lengthUp, out lengthDown, out a);
+		int wholeLength;
+		getLengthsByWWandHW(wallWidth,hallwayWidth, out lengthUp, out lengthDown, out wholeLength);
 
 		// Start lengthDown cells left so the scanned strip covers the left wall, the hallway and
 		// the right wall.
@@ -97,7 +97,7 @@ public class DownDirection : IDirection
 
 		bool blocked = false;
 		for (int y = 0; y <= MAX_SHIFT_LENGTH && !blocked; y++) {
-			for (int x = 0; x < a; x++) {
+			for (int x = 0; x < wholeLength; x++) {
 				if ( ! collisionNet.isEmpty(startPointX+x, position.getY()-y)){
 					// A block at the first row (y=0) gives length -1, which then fails the
 					// MIN_SHIFT_LENGTH check.
@@ -111,7 +111,7 @@ public class DownDirection : IDirection
 		// empty returns its raw value; otherwise the row yields EMPTY.
 		bool isRoom = true;
 		int trueY = length+1;
-		for (int x = 0; x < a; x++) {
+		for (int x = 0; x < wholeLength; x++) {
 			if (!collisionNet.isRoom(startPointX + x, position.getY() - trueY)){
 				if (!collisionNet.isEmpty(startPointX + x, position.getY() - trueY))
 					return collisionNet.getData(startPointX + x, position.getY() - trueY);
@@ -175,7 +175,7 @@ public class DownDirection : IDirection
 	}
 
 	/// <summary>
-	/// Starts from an a by a empty square just below position and grows it one row downward and one
+	/// Starts from a full-width empty square just below position and grows it one row downward and one
 	/// column sideways per pass, until growth stops or either side reaches maxRoom.
 	/// </summary>
 	public override bool isPossibleToCreateRoom(Vector2Int position, out Vector2Int roomPosition, out int width, out int height, ICollisionNet collisionNet, int wallWidth, int hallwayWidth, int minRoom, int maxRoom){
@@ -184,18 +184,18 @@ public class DownDirection : IDirection
 		roomPosition = null;
 		int lengthUp;
 		int lengthDown;
-		int a;
-		getLengthsByWWandHW(wallWidth, hallwayWidth, out lengthUp, out lengthDown, out a);
+		int wholeLength;
+		getLengthsByWWandHW(wallWidth, hallwayWidth, out lengthUp, out lengthDown, out wholeLength);
 		int startPointX = position.getX()-lengthDown;
-		Vector2Int initializationPosition = new Vector2Int(startPointX, position.getY() - a);
+		Vector2Int initializationPosition = new Vector2Int(startPointX, position.getY() - wholeLength);
 
-		if (!collisionNet.isAreaEmpty (initializationPosition, a))
+		if (!collisionNet.isAreaEmpty (initializationPosition, wholeLength))
 			return false;
 
 		int x = startPointX;
-		int y = position.getY () - a;
-		width = a;
-		height = a;
+		int y = position.getY () - wholeLength;
+		width = wholeLength;
+		height = wholeLength;
 		bool addRight = true;
 		bool addDown = true;
 		bool addLeft = true;
@@ -252,17 +252,17 @@ public class DownDirection : IDirection
 
 	/// <summary>
 	/// Picks random extents around the agent column: at least lengthDown to the left and lengthUp
-	/// to the right, so the hallway and its walls fit; height is at least a. The +1 counts the
-	/// agent column itself.
+	/// to the right, so the hallway and its walls fit; height is at least wholeLength. The +1
+	/// counts the agent column itself.
 	/// </summary>
 	public override IRoomContainer createRoom(Vector2Int agentPosition, Vector2Int roomPosition, int maxWidth, int maxHeight, int minSize, int agentID, int wallWidth, int hallwayWidth){
-		int lengthUp, lengthDown, a;
-		getLengthsByWWandHW(wallWidth, hallwayWidth, out lengthUp, out lengthDown, out a);
+		int lengthUp, lengthDown, wholeLength;
+		getLengthsByWWandHW(wallWidth, hallwayWidth, out lengthUp, out lengthDown, out wholeLength);
 		int leftSpace = agentPosition.getX () - roomPosition.getX ();
 		int rightSpace  = roomPosition.getX () + maxWidth - 1 - agentPosition.getX ();
 		int newLeft = rnd.getRandomInt (lengthDown, leftSpace);
 		int newRight = rnd.getRandomInt (lengthUp, rightSpace);
-		int newHeight = rnd.getRandomInt (a, maxHeight);
+		int newHeight = rnd.getRandomInt (wholeLength, maxHeight);
 		Vector2Int startPosition = new Vector2Int (agentPosition.getX () - newLeft, agentPosition.getY () - newHeight);
 
 		return RoomContainerFactory.createRoom (startPosition, newRight + newLeft + 1, newHeight, agentID);
@@ -365,8 +365,8 @@ public class DownDirection : IDirection
 	/// </summary>
 	public override List<IWallDefinition> getWalls(IHallwayContainer hallway, Vector2Int startPoint, Vector2Int endPoint, int wallWidth, int hallwayWidth, IDirection lastDirection, IDirection nextDirection)
 	{
-		float hallwayHeightLeft = (float)(startPoint.getY()-endPoint.getY()+1);
-		float hallwayHeightRight = (float)(startPoint.getY()-endPoint.getY()+1);
+		float hallwayHeightLeft = startPoint.getY()-endPoint.getY()+1;
+		float hallwayHeightRight = startPoint.getY()-endPoint.getY()+1;
 		List<IWallDefinition> walls = new List<IWallDefinition> ();
 		Vector2 leftWall = new Vector2(endPoint.getX()-wallWidth, endPoint.getY());
 		Vector2 rightWall = new Vector2 (endPoint.getX () + hallwayWidth, endPoint.getY ());

@@ -49,7 +49,7 @@ public class LeftDirection : IDirection {
 	{
 		// The door sits one cell past the corridor end and is shifted down by half the hallway
 		// width. With x = 10, length = 4 and width 3, the door is at (6, y - 1).
-		return (Vector2Int) new Vector2 (position.getX () - length, position.getY () - hallwayWidth / 2);
+		return new Vector2Int (position.getX () - length, position.getY () - hallwayWidth / 2);
 	}
 
 	/// <summary>
@@ -111,13 +111,13 @@ public class LeftDirection : IDirection {
 		}
 		bool isRoomCandidate = true;
 		// The column just past the free run, where the scan stopped.
-		int length2 = length + 1;
+		int stopColumn = length + 1;
         for (int i = 0; i < steps; i++) {
-			if (!collisionNet.isRoom (position.getX () - length2, positionDown + i)) {
-				if (!collisionNet.isEmpty (position.getX () - length2, positionDown + i)) {
+			if (!collisionNet.isRoom (position.getX () - stopColumn, positionDown + i)) {
+				if (!collisionNet.isEmpty (position.getX () - stopColumn, positionDown + i)) {
 					// A non-room, non-empty cell ends the check early and returns that cell's own
 					// value, for example another hallway's number.
-					return collisionNet.getData (position.getX () - length2, positionDown + i);
+					return collisionNet.getData (position.getX () - stopColumn, positionDown + i);
 				} else {
 					isRoomCandidate = false;
 				}
@@ -125,8 +125,8 @@ public class LeftDirection : IDirection {
 		}
 		if (isRoomCandidate && DebugInfo.isDebug()) {
 			DebugInfo.error ("IS POSSIBLE CONNECT ROOM LEFT: positionDown: " + positionDown + ",positionUp: " + (steps + positionDown - 1)
-				+ "\npositionDown(value): " + collisionNet.getData (position.getX () - length2, positionDown)
-				+ "\npositionUp(value): " + collisionNet.getData (position.getX () - length2, steps + positionDown - 1) + "\n");
+				+ "\npositionDown(value): " + collisionNet.getData (position.getX () - stopColumn, positionDown)
+				+ "\npositionUp(value): " + collisionNet.getData (position.getX () - stopColumn, steps + positionDown - 1) + "\n");
 		}
 		// ROOM only when the whole band in the stopping column is room cells; a mix of room and
 		// empty cells gives EMPTY.
@@ -209,7 +209,7 @@ public class LeftDirection : IDirection {
 		bool toLeft = true;
 		bool toUp = true;
 		bool toDown = true;
-		bool isHorizontalAMP = true;
+		bool growUp = true;
 		while ((toLeft || toUp || toDown) && (height < maxRoom && width < maxRoom)) {
 			int posDown = downRoomY;
 			// posUp is downRoomY + height, the row directly above the top row.
@@ -228,7 +228,7 @@ public class LeftDirection : IDirection {
 					posLeft--;
 				}
 			}
-			if (toUp && isHorizontalAMP || toUp && !toDown) {
+			if (toUp && growUp || toUp && !toDown) {
 				for (int i = 0; i < width; i++) {
 					if (!collisionNet.isEmpty (leftRoomX + i, posUp)) {
 						toUp = false;
@@ -238,7 +238,7 @@ public class LeftDirection : IDirection {
 				if (toUp) {
 					height++;
 				}
-			} else if (toDown && !isHorizontalAMP || !toUp && toDown) {
+			} else if (toDown && !growUp || !toUp && toDown) {
 				for (int i = 0; i < width; i++) {
 					if (!collisionNet.isEmpty (leftRoomX + i, posDown - 1)) {
 						toDown = false;
@@ -251,7 +251,7 @@ public class LeftDirection : IDirection {
 				}
 			}
 			// Flipped on every pass, including passes where neither vertical branch ran.
-			isHorizontalAMP = !isHorizontalAMP;
+			growUp = !growUp;
 		}
 		roomPosition = new Vector2Int (leftRoomX, downRoomY);
 		// roomPosition is set even when the size check fails.
@@ -369,10 +369,10 @@ public class LeftDirection : IDirection {
 		// Two horizontal strips, one wallWidth below the end row and one hallwayWidth above it.
 		// Each strip is start - end + 1 cells long.
 		List<IWallDefinition> list = new List<IWallDefinition> ();
-		list.Add(new WallDefiniton(new Vector2((float)hallway.getEndPoint().getX(), (float)(hallway.getEndPoint().getY() - wallWidth)), 
+		list.Add(new WallDefiniton(new Vector2(hallway.getEndPoint().getX(), hallway.getEndPoint().getY() - wallWidth), 
 			1 + hallway.getStartPoint().getX() - hallway.getEndPoint().getX(), wallWidth, 
 			new IWallDefinition.Side[]{ IWallDefinition.Side.Up }, hallway));
-			list.Add(new WallDefiniton(new Vector2((float)hallway.getEndPoint().getX(), (float)(hallway.getEndPoint().getY() + hallwayWidth)), 
+			list.Add(new WallDefiniton(new Vector2(hallway.getEndPoint().getX(), hallway.getEndPoint().getY() + hallwayWidth), 
 				1 + hallway.getStartPoint().getX() - hallway.getEndPoint().getX(), wallWidth, 
 				new IWallDefinition.Side[]{ IWallDefinition.Side.Down }, hallway));
 		return list;

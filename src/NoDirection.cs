@@ -203,7 +203,7 @@ public class NoDirection : IDirection {
 		// maxWidth and maxHeight of at least minSize.
 		Vector2Int leftUpPosition = new Vector2Int (rnd.getRandomInt (0, maxWidth - minSize), rnd.getRandomInt (0, maxHeight - minSize)); //CEZ ROOM COORDINATES
 		Vector2Int size = new Vector2Int (rnd.getRandomInt (minSize, maxWidth - leftUpPosition.getX ()), rnd.getRandomInt (minSize, maxHeight - leftUpPosition.getY ()));
-		return RoomContainerFactory.createRoom ((Vector2Int) new Vector2 (roomPosition.getX () + leftUpPosition.getX (), roomPosition.getY () + leftUpPosition.getY ()), size.getX (), size.getY (), agentID);
+		return RoomContainerFactory.createRoom (new Vector2Int (roomPosition.getX () + leftUpPosition.getX (), roomPosition.getY () + leftUpPosition.getY ()), size.getX (), size.getY (), agentID);
 	}
 
 	public override string getTypeInfo ()

@@ -40,7 +40,7 @@ public class RightDirection : IDirection {
 		return new StraightHallwayContainer (startPoint, endPoint, wallWidth, hallwayWidth, this);
 	}
 	public override Vector2Int getDoorPosition(Vector2Int position, int length, int hallwayWidth) {
-		return (Vector2Int)new Vector2 (position.getX() + length, position.getY() - hallwayWidth / 2);
+		return new Vector2Int (position.getX() + length, position.getY() - hallwayWidth / 2);
 	}
 	/// <summary>
 	/// Checks up, down and straight on from position; each list gets one entry per direction whose
@@ -49,28 +49,28 @@ public class RightDirection : IDirection {
 	/// </summary>
 	public override bool findAllPossibleDirections(out List<IDirection> possibleDirections, out List<int> lengths, Vector2Int position, ICollisionNet collisionNet, out List<int> endNumbers, int wallWidth, int hallwayWidth) {
 		int dirLength;
-		int pomNumber;
+		int endNumber;
 		ILevelPRNG rnd = getUsedRandomGenerator();
 		possibleDirections = new List<IDirection> ();
 		lengths = new List<int> ();
 		endNumbers = new List<int> ();
 		IDirection up = UpDirection.getInstance (rnd);
-		pomNumber = up.isPossibleToCreateHallway (position, out dirLength, collisionNet, wallWidth, hallwayWidth);
+		endNumber = up.isPossibleToCreateHallway (position, out dirLength, collisionNet, wallWidth, hallwayWidth);
 		if ( dirLength >= IDirection.MIN_SHIFT_LENGTH ) {
-			endNumbers.Add (pomNumber);
+			endNumbers.Add (endNumber);
 			possibleDirections.Add (up);
 			lengths.Add (dirLength);
 		}
 		IDirection down = DownDirection.getInstance (rnd);
-		pomNumber = down.isPossibleToCreateHallway (position, out dirLength, collisionNet, wallWidth, hallwayWidth);
+		endNumber = down.isPossibleToCreateHallway (position, out dirLength, collisionNet, wallWidth, hallwayWidth);
 		if ( dirLength >= IDirection.MIN_SHIFT_LENGTH ) {
-			endNumbers.Add (pomNumber);
+			endNumbers.Add (endNumber);
 			possibleDirections.Add (down);
 			lengths.Add (dirLength);
 		}
-		pomNumber = isPossibleToCreateHallway (position, out dirLength, collisionNet, wallWidth, hallwayWidth);
+		endNumber = isPossibleToCreateHallway (position, out dirLength, collisionNet, wallWidth, hallwayWidth);
 		if ( dirLength >= IDirection.MIN_SHIFT_LENGTH ) {
-			endNumbers.Add ( pomNumber );
+			endNumbers.Add ( endNumber );
 			possibleDirections.Add ( this );
 			lengths.Add (dirLength);
 		}
@@ -100,11 +100,11 @@ public class RightDirection : IDirection {
 		bool wasRoom = true;
 		// Looks at the column just past the free run; if every cell there is room the hallway can
 		// end in a room, any other non-empty cell returns that cell's data instead.
-		int pomNumber = length + 1;
+		int stopColumn = length + 1;
 		for (int i = 0; i < hn; ++i) {
-			if (!collisionNet.isRoom (position.getX () + pomNumber, startPositionDown + i)) {
-				if (!collisionNet.isEmpty (position.getX () + pomNumber, startPositionDown + i)) {
-					return collisionNet.getData (position.getX () + pomNumber, startPositionDown + i);
+			if (!collisionNet.isRoom (position.getX () + stopColumn, startPositionDown + i)) {
+				if (!collisionNet.isEmpty (position.getX () + stopColumn, startPositionDown + i)) {
+					return collisionNet.getData (position.getX () + stopColumn, startPositionDown + i);
 				}
 				wasRoom = false;
 			}
@@ -112,8 +112,8 @@ public class RightDirection : IDirection {
 		if ( wasRoom && DebugInfo.isDebug() )
 		{
 			DebugInfo.error("IS POSSIBLE CONNECT ROOM RIGHT: positionDown: " + startPositionDown + ",positionUp: " + (hn + startPositionDown - 1)
-				+ "\npositionDown(value): " + collisionNet.getData (position.getX () + pomNumber, startPositionDown)
-				+ "\npositionUp(value): " + collisionNet.getData (position.getX () + pomNumber, hn + startPositionDown - 1) + "\n");
+				+ "\npositionDown(value): " + collisionNet.getData (position.getX () + stopColumn, startPositionDown)
+				+ "\npositionUp(value): " + collisionNet.getData (position.getX () + stopColumn, hn + startPositionDown - 1) + "\n");
 		}
 		return wasRoom ? ICollisionNet.ROOM : ICollisionNet.EMPTY;
 	}

@@ -42,7 +42,7 @@ public class UpDirection : IDirection {
 	}
 
 	public override Vector2Int getDoorPosition(Vector2Int position, int length, int hallwayWidth) {
-		return new Vector2(position.getX() - hallwayWidth / 2, position.getY() + length);
+		return new Vector2Int(position.getX() - hallwayWidth / 2, position.getY() + length);
 	}
 
 	/// <summary>
