@@ -135,11 +135,11 @@ public class CollisionNet : ICollisionNet {
     private void setHallway(StraightHallwayContainer straightHallway, int wallWidth, int hallwayWidth, int setNumber) {
 
         IDirection direction = straightHallway.getEndDirection();
-        int lengthIn; // delka z vychoziho bodu pred to dalsi misto z vnitrni strany
-        int width; // sirka chodby
-        int lengthOut;// delka z vychoziho bodu pred to dalsi misto z vnejsi strany
-        IDirection.getLengthsByWWandHW(wallWidth, hallwayWidth, out lengthIn, out width, out lengthOut);
-        direction.setHallwayToCollisionNet(straightHallway.getStartPoint(), straightHallway.getEndPoint(), lengthIn, width, lengthOut, this, setNumber);
+        int lengthUp;
+        int lengthDown;
+        int wholeLength;
+        IDirection.getLengthsByWWandHW(wallWidth, hallwayWidth, out lengthUp, out lengthDown, out wholeLength);
+        direction.setHallwayToCollisionNet(straightHallway.getStartPoint(), straightHallway.getEndPoint(), lengthUp, lengthDown, wholeLength, this, setNumber);
     }
 
     /// <summary>
@@ -162,7 +162,7 @@ public class CollisionNet : ICollisionNet {
 			for(int j = 0;j < spaceArray.GetLength(0);j++){
                 if (isRoom(spaceArray[j, i]))
                 {
-                    str += 2;
+                    str += ROOM;
                 }else{
                         str += spaceArray[j, i];
 				}
