@@ -208,24 +208,24 @@ public class RightDirection : IDirection {
 			}
 			// Grows toward upY while that side is free, switching to the other side once it is
 			// blocked; the right flag alternates the two sides each pass.
-			if ( wasDownLine && right || wasDownLine && !wasUpLine ) {	//down
+			if ( wasUpLine && right || wasUpLine && !wasDownLine ) {	//up
 				for (int j = 0; j < width; ++j ) {
 					if ( !collisionNet.isEmpty ( roomPositionX + j, upY ) ) {
-						wasDownLine = false;
-						break;
-					}
-				}
-				if ( wasDownLine ) {
-					++height;
-				}
-			} else if ( wasUpLine && !right || !wasDownLine && wasUpLine ) {
-				for ( int j = 0; j < width; ++j ) {
-					if ( !collisionNet.isEmpty( roomPositionX + j, downY - 1 ) ) {
 						wasUpLine = false;
 						break;
 					}
 				}
 				if ( wasUpLine ) {
+					++height;
+				}
+			} else if ( wasDownLine && !right || !wasUpLine && wasDownLine ) {
+				for ( int j = 0; j < width; ++j ) {
+					if ( !collisionNet.isEmpty( roomPositionX + j, downY - 1 ) ) {
+						wasDownLine = false;
+						break;
+					}
+				}
+				if ( wasDownLine ) {
 					++height;
 					// Growing downward moves the bottom edge, so the room origin shifts down with
 					// it.
@@ -246,12 +246,12 @@ public class RightDirection : IDirection {
 	public override IRoomContainer createRoom(Vector2Int agentPosition, Vector2Int roomPosition, int maxWidth, int maxHeight, int minSize, int agentID, int wallWidth, int hallwayWidth) {
 		int un, wn, hn;
 		IDirection.getLengthsByWWandHW (wallWidth, hallwayWidth, out un, out wn, out hn);
-		int distUp = agentPosition.getY() - roomPosition.getY();
-		int distDown = roomPosition.getY() + maxHeight - 1 - agentPosition.getY();
-		int height = rnd.getRandomInt (un, distDown);
-		int upHeight = rnd.getRandomInt (wn, distUp);
+		int distDown = agentPosition.getY() - roomPosition.getY();
+		int distUp = roomPosition.getY() + maxHeight - 1 - agentPosition.getY();
+		int upHeight = rnd.getRandomInt (un, distUp);
+		int downHeight = rnd.getRandomInt (wn, distDown);
 		int width = rnd.getRandomInt (hn, maxWidth);
-		return RoomContainerFactory.createRoom ( new Vector2Int( agentPosition.getX() + 1, agentPosition.getY() - upHeight ),  width, height+upHeight+1, agentID);
+		return RoomContainerFactory.createRoom ( new Vector2Int( agentPosition.getX() + 1, agentPosition.getY() - downHeight ),  width, upHeight+downHeight+1, agentID);
 	}
 	public override string getTypeInfo() {
 		return "RIGHT_DIRECTION";
