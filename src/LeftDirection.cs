@@ -271,10 +271,10 @@ public class LeftDirection : IDirection {
 		// maxDown and maxUp limit the spread to the area found by isPossibleToCreateRoom.
 		int maxDown = agentPosition.getY() - roomPosition.getY();
 		int maxUp = roomPosition.getY() + maxHeight - 1 - agentPosition.getY();
-		int randomHeight = rnd.getRandomInt (up, maxUp);
+		int randomUp = rnd.getRandomInt (up, maxUp);
 		int randomDown = rnd.getRandomInt (down, maxDown);
 		int randomWidth = rnd.getRandomInt (steps, maxWidth);
-		int height = randomHeight + randomDown + 1;
+		int height = randomUp + randomDown + 1;
 		return RoomContainerFactory.createRoom (new Vector2Int (agentPosition.getX () - randomWidth, agentPosition.getY () - randomDown), randomWidth, height, agentID);
 	}
 
